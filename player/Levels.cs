@@ -1,0 +1,19 @@
+// The table of the game's scenes: what each level holds, as its scene in the editor did.
+using UnityEngine;
+
+public static class Levels
+{
+	public static void Fill()
+	{
+		Engine.levels["Start"] = () => new GameObject("Setup").AddComponent<TapjoySetup>();
+		Engine.levels["Activation"] = () => new GameObject("Activation").AddComponent<SlotMysteryActivation>(a => {
+			a.bCheckForActivation = true;
+			a.iGamePin = "0000";
+		});
+		Engine.levels["Review"] = () => {
+			GameObject camera = new GameObject("Main Camera");
+			camera.AddComponent<Camera>();
+			camera.AddComponent<ReviewScript>(r => r.reviewSkin = (GUISkin)Resources.Load("ReviewSkin"));
+		};
+	}
+}
