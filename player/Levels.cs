@@ -6,6 +6,13 @@ public static class Levels
 	public static void Fill()
 	{
 		Engine.levels["Start"] = () => new GameObject("Setup").AddComponent<TapjoySetup>();
+		Engine.levels["Map"] = () => {
+			GameObject parent = new GameObject("ParentObject");
+			parent.AddComponent<PuzzleSlotGame>();
+			parent.AddComponent<GameRenderer>();
+			new GameObject("Main Camera").AddComponent<ScreenShake>();
+			new GameObject("Controller").AddComponent<PuzzleGameController>();
+		};
 		Engine.levels["Activation"] = () => new GameObject("Activation").AddComponent<SlotMysteryActivation>(a => {
 			a.bCheckForActivation = true;
 			a.iGamePin = "0000";

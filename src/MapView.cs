@@ -652,16 +652,16 @@ public class MapView : PuzzleGameView
 					
 					DataAdapter.setBool(DataAdapter.Flag.introScrollShown, true);
 					
-					//daily bonus 10 days
+					//daily bonus: 10 spins a day
 					PlayerPrefs.SetString("lastFreeSpins", DateTime.Now.Ticks.ToString());
 				}
 				else
 				{
 					introState = IntroState.done;
-					//daily bonus 10 days
+					//daily bonus: 10 spins a day
 					if(System.Convert.ToBoolean(DataAdapter.getBool(DataAdapter.Flag.introPopupShown)))
 					{
-						if(DateTime.Now.Ticks - Convert.ToInt64(PlayerPrefs.GetString("lastFreeSpins", DateTime.Now.Ticks.ToString())) >= TimeSpan.TicksPerDay*10)
+						if(DateTime.Now.Ticks - Convert.ToInt64(PlayerPrefs.GetString("lastFreeSpins", DateTime.Now.Ticks.ToString())) >= TimeSpan.TicksPerDay)
 						{
 							
 							DataAdapter.adjustSpinsRemaining(10);

@@ -995,11 +995,11 @@ public class PuzzleSlotGame : PhantomGame
 			invDownArrowMOSprite.SetMidPosition(invDownArrowMOSprite.GetMidPosition().x - inventoryStateOffset, invDownArrowMOSprite.GetMidPosition().y);
 			inventoryState = InventoryState.slidingIn;
 			inventoryStateOffset = 0f;
-			DataAdapter.setBool(DataAdapter.Flag.notFreshLoad, value: false);
+			DataAdapter.setBool(DataAdapter.Flag.notFreshLoad, false);
 		}
 		// mapVisibleOnReturn only applies to the single load that follows it, so it is cleared
 		// after every load.
-		DataAdapter.setBool(DataAdapter.Flag.mapVisibleOnReturn, value: false);
+		DataAdapter.setBool(DataAdapter.Flag.mapVisibleOnReturn, false);
 		loadingLevel = false;
 	}
 
