@@ -124,9 +124,10 @@ public class PhantomSprite
 			Engine.Draw(text);
 	}
 
+	// A running animation counts as an action too; the queue alone is ActionsQueueEmpty.
 	public bool ActionsComplete()
 	{
-		return actions.Count == 0;
+		return actions.Count == 0 && (animation == null || !animation.IsAnimating());
 	}
 
 	public bool ActionsQueueEmpty()
