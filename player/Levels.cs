@@ -13,6 +13,12 @@ public static class Levels
 			new GameObject("Main Camera").AddComponent<ScreenShake>();
 			new GameObject("Controller").AddComponent<PuzzleGameController>();
 		};
+		Engine.levels["EndingSequence"] = () => {
+			GameObject parent = new GameObject("ParentObject");
+			parent.AddComponent<EndingSequence>();
+			parent.AddComponent<GameRenderer>();
+			new GameObject("Controller").AddComponent<PuzzleGameController>();
+		};
 		Engine.levels["Activation"] = () => new GameObject("Activation").AddComponent<SlotMysteryActivation>(a => {
 			a.bCheckForActivation = true;
 			a.iGamePin = "0000";
