@@ -13,6 +13,13 @@ public static class Levels
 			new GameObject("Main Camera").AddComponent<ScreenShake>();
 			new GameObject("Controller").AddComponent<PuzzleGameController>();
 		};
+		Engine.levels["Tunzamunny"] = () => {
+			GameObject parent = new GameObject("ParentObject");
+			parent.AddComponent<TunzamunnySlotGame>();
+			parent.AddComponent<GameRenderer>();
+			new GameObject("Main Camera");
+			new GameObject("Controller").AddComponent<TunzamunnyPuzzleGameController>();
+		};
 		Engine.levels["EndingSequence"] = () => {
 			GameObject parent = new GameObject("ParentObject");
 			parent.AddComponent<EndingSequence>();

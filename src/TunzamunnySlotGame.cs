@@ -2315,7 +2315,7 @@ public class TunzamunnySlotGame : PhantomFiveReelConvertedSlotGame
 				{
 					m_pSampleMummyAnim[0].Play();
 				}
-				else if (m_iTombMummyFrame == 5)
+				else if (m_iTombMummyFrame == 2)
 				{
 					m_pSampleMummyAnim[1].Play();
 				}

@@ -71,4 +71,24 @@ public class SlotUtilityFunctions
 	{
 		return new PhantomPoint(0.5f, 0.5f);
 	}
+
+	public static int GetSlotRowCount(SlotTypes t)
+	{
+		return 3;
+	}
+
+	public static float GetSymbolWidth(SlotTypes t)
+	{
+		return 0.15625f;
+	}
+
+	public static float GetSymbolHeight(SlotTypes t)
+	{
+		return 0.20833333f;
+	}
+
+	public static PhantomPoint GetSymbolSizeRatio(SlotTypes t)
+	{
+		return new PhantomPoint(1f, 1f);
+	}
 }
