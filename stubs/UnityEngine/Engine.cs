@@ -43,7 +43,7 @@ namespace UnityEngine
 
 		public static void Print(string word, string text)
 		{
-			output.WriteLine(word + " " + text.Replace("\r", "").Replace("\n", " "));
+			output.WriteLine(word + " " + text.Replace("\r", "").Replace("\n", " ").Trim());
 			output.Flush();
 		}
 
