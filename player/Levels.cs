@@ -20,6 +20,20 @@ public static class Levels
 			new GameObject("Main Camera");
 			new GameObject("Controller").AddComponent<TunzamunnyPuzzleGameController>();
 		};
+		Engine.levels["RichesofRaSlotGame"] = () => {
+			GameObject parent = new GameObject("ParentObject");
+			parent.AddComponent<RichesOfRaSlotGame>();
+			parent.AddComponent<GameRenderer>();
+			new GameObject("Main Camera");
+			new GameObject("Controller").AddComponent<RichesOfRaPuzzleGameController>();
+		};
+		Engine.levels["MayanClimber"] = () => {
+			GameObject parent = new GameObject("ParentObject");
+			parent.AddComponent<MayanClimberSlotGame>();
+			parent.AddComponent<GameRenderer>();
+			new GameObject("Main Camera");
+			new GameObject("Controller").AddComponent<MayanClimberPuzzleGameController>();
+		};
 		Engine.levels["EndingSequence"] = () => {
 			GameObject parent = new GameObject("ParentObject");
 			parent.AddComponent<EndingSequence>();

@@ -153,3 +153,49 @@ public class SlotRuleTests
 		Engine.End();
 	}
 }
+
+public class MachineTests
+{
+	static readonly string Spins = string.Concat(Enumerable.Repeat("tap .73 .85;wait 2500;tap .5 .63;wait 500;tap .5 .63;wait 500;tap .5 .63;wait 500;", 24));
+
+	static Run Play(string level, string save, int seed)
+	{
+		return new Run(level, "wait 500;" + Spins, ("p0_inv_7=50000;p0_b_0=1;initialSpins=1;spinsRemaining=100;unlimitedSpins=1;" + save).Replace(";", "\n"), seed);
+	}
+
+	static int Count(string output, string text)
+	{
+		return output.Split(text).Length - 1;
+	}
+
+	[Fact]
+	public void RichesOfRaGivesTheCatOnceAndSixFirePotsInAll()
+	{
+		Run run = Play("RichesofRaSlotGame", "", 2);
+		Assert.Equal(1, Count(run.output, "text You won a cat!"));
+		Assert.Contains("text You won a Fire Pot!", run.output);
+		Assert.Contains("text You won two Fire Pots!", run.output);
+		Assert.Equal(1, Count(run.output, "text You heard a hollow grinding"));
+		Assert.Equal("1", run.Pref("p0_inv_1"));
+		Assert.Equal("6", run.Pref("p0_inv_6"));
+
+		Run placed = Play("RichesofRaSlotGame", "p0_i_44=3;p0_i_45=2;p0_b_19=1", 2);
+		Assert.DoesNotContain("You won a cat!", placed.output);
+		Assert.Equal("1", placed.Pref("p0_inv_6"));
+	}
+
+	[Fact]
+	public void MayanClimberGivesTheMaskTheNecklaceAndTwoDaggersAsScissors()
+	{
+		Run run = Play("MayanClimber", "", 12);
+		Assert.Equal(1, Count(run.output, "text You won a mask!"));
+		Assert.Equal(1, Count(run.output, "text You won a necklace!"));
+		Assert.Contains("text A dagger dropped from the slot machine!", run.output);
+		Assert.Equal(1, Count(run.output, "text You won a dagger!"));
+		Assert.Equal(1, Count(run.output, "text You heard a hollow grinding"));
+		Assert.Equal("1", run.Pref("p0_inv_10"));
+		Assert.Equal("1", run.Pref("p0_inv_9"));
+		Assert.Equal("1", run.Pref("p0_inv_4"));
+		Assert.Equal("0", run.Pref("p0_inv_3"));
+	}
+}
