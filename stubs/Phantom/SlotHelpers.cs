@@ -84,7 +84,6 @@ public class SlotWinningLine
 	public WinningLineTypes winningLineType = WinningLineTypes.PAY_LINE;
 	public int creditsWon, symbolCount;
 	private List<int> symbols = new List<int>();
-	private List<int> cells = new List<int>();
 
 	public bool IsWinningSymbolType(int symbol)
 	{
@@ -98,7 +97,6 @@ public class SlotWinningLine
 
 	public void AddSymbolOfInterest(int reel, int row)
 	{
-		cells.Add(reel * 10 + row);
 	}
 }
 

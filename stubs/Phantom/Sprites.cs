@@ -54,21 +54,16 @@ public class PhantomSprite
 	}
 
 	private List<TimedAction> actions = new List<TimedAction>();
-	protected PhantomTexture texture;
 	protected AnimatingTileMap animation;
-	protected PhantomParticleSystem particles;
 	protected string text;
 	protected float width, height;
 	private float midX, midY;
-	private float scale = 1f, xScale = 1f, yScale = 1f, rotation, fade = 1f;
-	private bool visible = true, flip;
-	private PhantomRect clip;
-	private PhantomColor textColor;
+	private float scale = 1f, xScale = 1f, yScale = 1f, fade = 1f;
+	private bool visible = true;
 	internal float modifierAlpha = 1f;
 
 	public PhantomSprite(PhantomTexture tex)
 	{
-		texture = tex;
 		width = tex.drawWidth;
 		height = tex.drawHeight;
 	}
@@ -87,7 +82,6 @@ public class PhantomSprite
 
 	public PhantomSprite(PhantomParticleSystem ps)
 	{
-		particles = ps;
 	}
 
 	protected PhantomSprite()
@@ -203,7 +197,6 @@ public class PhantomSprite
 
 	public void SetRotation(float degrees)
 	{
-		rotation = degrees;
 	}
 
 	public void SetFadeLevel(float fade)
@@ -223,7 +216,6 @@ public class PhantomSprite
 
 	public void SetHorizontalFlip(bool flip)
 	{
-		this.flip = flip;
 	}
 
 	public void SetText(string text)
@@ -233,12 +225,11 @@ public class PhantomSprite
 
 	public void SetTextColor(PhantomColor color)
 	{
-		textColor = color;
 	}
 
 	public void QueueAnimatedClip(float startTime, PhantomRect fromClip, PhantomRect toClip, float durationMs)
 	{
-		Queue(startTime, durationMs, null, t => clip = new PhantomRect(Lerp(fromClip.x, toClip.x, t), Lerp(fromClip.y, toClip.y, t), Lerp(fromClip.w, toClip.w, t), Lerp(fromClip.h, toClip.h, t)));
+		Queue(startTime, durationMs, null, null);
 	}
 
 	public void QueueFade(float startTime, float toFade, float durationMs)
@@ -313,7 +304,7 @@ public class PhantomSprite
 
 	public void QueueRotation(float startTime, float durationMs, float fromDegrees, float toDegrees)
 	{
-		Queue(startTime, durationMs, null, t => rotation = Lerp(fromDegrees, toDegrees, t));
+		Queue(startTime, durationMs, null, null);
 	}
 
 	public void QueueScale(float startTime, float fromScale, float toScale, float durationMs)

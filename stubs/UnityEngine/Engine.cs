@@ -170,8 +170,6 @@ namespace UnityEngine
 		// Calls a message by name, as the engine does: private ones too, the most derived first.
 		internal static object SendMessage(Component c, string message)
 		{
-			if (c is Behaviour && !((Behaviour)c).enabled && message != "Awake" && message != "OnDestroy")
-				return null;
 			string key = c.GetType().FullName + "." + message;
 			MethodInfo method;
 			if (!messages.TryGetValue(key, out method)) {
