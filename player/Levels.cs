@@ -7,37 +7,15 @@ public static class Levels
 	{
 		Engine.levels["Start"] = () => new GameObject("Setup").AddComponent<TapjoySetup>();
 		Engine.levels["Map"] = () => {
-			GameObject parent = new GameObject("ParentObject");
-			parent.AddComponent<PuzzleSlotGame>();
-			parent.AddComponent<GameRenderer>();
+			Parent<PuzzleSlotGame>();
 			new GameObject("Main Camera").AddComponent<ScreenShake>();
 			new GameObject("Controller").AddComponent<PuzzleGameController>();
 		};
-		Engine.levels["Tunzamunny"] = () => {
-			GameObject parent = new GameObject("ParentObject");
-			parent.AddComponent<TunzamunnySlotGame>();
-			parent.AddComponent<GameRenderer>();
-			new GameObject("Main Camera");
-			new GameObject("Controller").AddComponent<TunzamunnyPuzzleGameController>();
-		};
-		Engine.levels["RichesofRaSlotGame"] = () => {
-			GameObject parent = new GameObject("ParentObject");
-			parent.AddComponent<RichesOfRaSlotGame>();
-			parent.AddComponent<GameRenderer>();
-			new GameObject("Main Camera");
-			new GameObject("Controller").AddComponent<RichesOfRaPuzzleGameController>();
-		};
-		Engine.levels["MayanClimber"] = () => {
-			GameObject parent = new GameObject("ParentObject");
-			parent.AddComponent<MayanClimberSlotGame>();
-			parent.AddComponent<GameRenderer>();
-			new GameObject("Main Camera");
-			new GameObject("Controller").AddComponent<MayanClimberPuzzleGameController>();
-		};
+		Engine.levels["Tunzamunny"] = Slot<TunzamunnySlotGame, TunzamunnyPuzzleGameController>;
+		Engine.levels["RichesofRaSlotGame"] = Slot<RichesOfRaSlotGame, RichesOfRaPuzzleGameController>;
+		Engine.levels["MayanClimber"] = Slot<MayanClimberSlotGame, MayanClimberPuzzleGameController>;
 		Engine.levels["EndingSequence"] = () => {
-			GameObject parent = new GameObject("ParentObject");
-			parent.AddComponent<EndingSequence>();
-			parent.AddComponent<GameRenderer>();
+			Parent<EndingSequence>();
 			new GameObject("Controller").AddComponent<PuzzleGameController>();
 		};
 		Engine.levels["Activation"] = () => new GameObject("Activation").AddComponent<SlotMysteryActivation>(a => {
@@ -49,5 +27,21 @@ public static class Levels
 			camera.AddComponent<Camera>();
 			camera.AddComponent<ReviewScript>(r => r.reviewSkin = (GUISkin)Resources.Load("ReviewSkin"));
 		};
+	}
+
+	// "ParentObject" holds the level's game and the renderer, where the controller looks for them.
+	private static void Parent<TGame>() where TGame : PhantomGame, new()
+	{
+		GameObject parent = new GameObject("ParentObject");
+		parent.AddComponent<TGame>();
+		parent.AddComponent<GameRenderer>();
+	}
+
+	// A slot machine level: its game, the camera and its controller.
+	private static void Slot<TGame, TController>() where TGame : PhantomGame, new() where TController : GameController, new()
+	{
+		Parent<TGame>();
+		new GameObject("Main Camera");
+		new GameObject("Controller").AddComponent<TController>();
 	}
 }
