@@ -104,6 +104,12 @@ public class SlotTests
 		Assert.Contains("text Credits 0\n", topUp.output);
 		Assert.Contains("text Credits 5000\n", topUp.output);
 		Assert.Equal("100", topUp.Pref("p0_inv_7"));
+
+		// Fewer coins than one bet: every tap puts the same 50 in, and nothing spins.
+		Run poor = Play("p0_inv_7=50;" + Played, Spin + Spin + Spin);
+		Assert.DoesNotContain("text Credits -", poor.output);
+		Assert.Equal("50", poor.Pref("p0_inv_7"));
+		Assert.Equal("100", poor.Pref("spinsRemaining"));
 	}
 
 	[Fact]

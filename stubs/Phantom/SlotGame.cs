@@ -64,9 +64,10 @@ public class PhantomFiveReelConvertedSlotGame : PhantomGame
 		DeInit();
 	}
 
+	// The player's coins are the bank: an insert leaves the machine holding the amount inserted.
 	private void OnInsertMoney(SlotEvent e)
 	{
-		credits += ((SlotEventInsertMoney)e).credits;
+		credits = ((SlotEventInsertMoney)e).credits;
 	}
 
 	private void OnSetCheat(SlotEvent e)
