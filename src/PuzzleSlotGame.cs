@@ -1149,11 +1149,10 @@ public class PuzzleSlotGame : PhantomGame
 					{
 						inventoryItem = Inventory.inventory[inventoryOffset - 1];
 					}
-					else if (y >= num6 && y < num)
+					else if (y >= num6 && y < num && inventoryOffset < Inventory.inventory.Count)
 					{
-						// The centre slot is indexed with no bounds check. This relies on
-						// UpdateInventory keeping inventoryOffset below Count whenever the list is
-						// not empty.
+						// UpdateInventory keeps inventoryOffset below Count whenever the list is
+						// not empty, so this only passes over an empty inventory.
 						inventoryItem = Inventory.inventory[inventoryOffset];
 					}
 					else if (y >= num && y < num2 && inventoryOffset + 1 < Inventory.inventory.Count)
@@ -1172,7 +1171,7 @@ public class PuzzleSlotGame : PhantomGame
 					}
 				}
 			}
-			else if (x > 0.855f && scrollMode == ScrollMode.none && y >= num6 && y < num)
+			else if (x > 0.855f && scrollMode == ScrollMode.none && y >= num6 && y < num && inventoryOffset < Inventory.inventory.Count)
 			{
 				InventoryItem inventoryItem2 = Inventory.inventory[inventoryOffset];
 				buttonPressSound.Play();
@@ -1201,7 +1200,7 @@ public class PuzzleSlotGame : PhantomGame
 			{
 				inventoryItem = Inventory.inventory[inventoryOffset - 1];
 			}
-			else if (PhantomUtil.GetCurrentMouseCoord().y >= 0.3566879f && PhantomUtil.GetCurrentMouseCoord().y < 0.6512739f)
+			else if (PhantomUtil.GetCurrentMouseCoord().y >= 0.3566879f && PhantomUtil.GetCurrentMouseCoord().y < 0.6512739f && inventoryOffset < Inventory.inventory.Count)
 			{
 				inventoryItem = Inventory.inventory[inventoryOffset];
 			}

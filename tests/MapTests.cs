@@ -83,6 +83,9 @@ public class MapTests
 		Run run = new Run("Map", "wait 500;tap .95 .5;wait 500;" + Close + ";tap .95 .05;wait 800;tap .95 .5;wait 500;" + Close +
 			";drag .95 .5 .95 .2;wait 500;tap .95 .5;wait 500", InRoom(items));
 		InOrder(run.output, "text 12K", "text A pack of metal coins", "text Sharp, pointy, and stabby", "text It's a rock.");
+
+		Run empty = new Run("Map", "wait 500;tap .95 .5;wait 500;drag .95 .5 .5 .5;wait 500", InRoom("p0_inv_7=0\n"));
+		Assert.DoesNotContain("Exception", empty.output);
 	}
 
 	[Fact]
