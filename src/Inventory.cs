@@ -46,9 +46,11 @@ public class Inventory
 
 	/// <summary>
 	/// Adds to the existing entry, or creates one, then writes the new total. A negative qty is not
-	/// checked and can leave an entry at zero or below.
+	/// checked and can leave an entry at zero or below. A saved quantity not in the list yet is
+	/// loaded first, so it is added to rather than overwritten.
 	/// </summary>
 	public static void AddItem(ItemID identifier, int qty){
+		GetItem(identifier);
 		bool found = false;
 		int newQty=0;
 		for(int i=0; i<inventory.Count; i++){
@@ -74,10 +76,11 @@ public class Inventory
 	}
 
 	/// <summary>
-	/// Only items already in the list are changed. An item not loaded into memory is saved as 0,
-	/// even if PlayerPrefs held more.
+	/// A saved quantity not in the list yet is loaded first, so it is taken from rather than saved
+	/// as 0.
 	/// </summary>
 	public static void RemoveItem(ItemID identifier, int qty){
+		GetItem(identifier);
 		int newQty=0;
 		for(int i=0; i<inventory.Count; i++){
 			if(inventory[i].itemId == identifier){
