@@ -104,8 +104,8 @@ public class DataAdapter
 
 	public static void deleteDataForPlayer(int pid) {
 		// Wipes every flag index under all three key prefixes, including "_inv_", which no
-		// accessor here reads or writes. The memory cache is not cleared, so deleting the current
-		// player leaves stale values until setCurrentPlayer runs.
+		// accessor here reads or writes. Deleting the current player clears the memory cache too.
+		if (pid == playerId) data.Clear();
 		int count = System.Enum.GetValues(typeof(Flag)).Length;
 		for (int i=0; i<count; i++) {
     		string key = "p"+pid+"_inv_"+i;
