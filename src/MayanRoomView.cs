@@ -549,7 +549,8 @@ public class MayanRoomView : PuzzleGameView
 			}
 			
 			//Unlock further with all objects placed
-			if (DataAdapter.getBool(DataAdapter.Flag.mayanRoomPaper) 
+			if (!DataAdapter.getBool(DataAdapter.Flag.mayanRoomMiniGameActivated)
+			    && DataAdapter.getBool(DataAdapter.Flag.mayanRoomPaper) 
 			    && DataAdapter.getBool(DataAdapter.Flag.mayanRoomRock) 
 			    && DataAdapter.getBool(DataAdapter.Flag.mayanRoomScissors))
 			{

@@ -148,6 +148,10 @@ public class RoomTests
 		Run shelves = Play(4, "p0_inv_4=1;p0_inv_11=1;p0_inv_12=1", "drag " + Centre + " .2 .6;wait 500;drag " + Centre + " .2 .6;wait 500;drag " + Centre + " .2 .6;wait 9000");
 		Assert.Equal("1", shelves.Pref("p0_b_28"));
 		Assert.Contains("log loading RockPaperScissors", shelves.output);
+
+		Run later = Play(4, "p0_b_25=1;p0_b_26=1;p0_b_27=1;p0_b_28=1;p0_inv_7=5000", "drag " + Centre + " .2 .6;wait 9000");
+		Assert.Contains("text You put your money there", later.output);
+		Assert.DoesNotContain("RockPaperScissors", later.output);
 	}
 
 	static readonly string Rounds = string.Concat(System.Linq.Enumerable.Repeat("tap .5 .8;wait 6500;", 16));
