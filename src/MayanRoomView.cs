@@ -249,6 +249,9 @@ public class MayanRoomView : PuzzleGameView
 		// Chooses which pile to draw from the saved drop count. It is null when no coins are
 		// placed.
 		updateCoinsSprite();
+		// On reload that pile sits one step (11 of 680 px) lower, where animateScaleDropping left it.
+		if (coinsSprite != null)
+			coinsSprite.SetMidPosition(0.55371094f, coinsSprite.GetMidPosition().y + 11f/SCREEN_HEIGHT);
 	}
 	
 	public override void Update()
