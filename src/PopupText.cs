@@ -1591,8 +1591,8 @@ public class PopupText
 
 	/// <summary>
 	/// Clearing the queued moves first lets a new slide take over from one still running. The move
-	/// is relative: deltaX is the new target minus the last target, so going from 0 to -0.11 moves
-	/// every sprite by -0.11.
+	/// is relative: deltaX is the new target minus the panel's present offset from its hidden x
+	/// (0.9596094, set in Init), so going from 0 to -0.11 moves every sprite by -0.11.
 	/// </summary>
 	static void MoveInventory(float offset, float delay)
 	{
@@ -1602,6 +1602,7 @@ public class PopupText
 		invUpArrowMOSprite.ClearActionsQueue();
 		invDownArrowMOSprite.ClearActionsQueue();
 
+		inventorySlideOffset = inventoryBgSprite.GetPosition().x - 0.9596094f;
 		float deltaX = offset - inventorySlideOffset;
 		MoveInventorySprite(inventoryBgSprite, deltaX, delay);
 		MoveInventorySprite(invUpArrowSprite, deltaX, delay);
