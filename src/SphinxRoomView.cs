@@ -123,10 +123,10 @@ public class SphinxRoomView : PuzzleGameView {
 			}
 			
 			// Slot a sits 134 px below slot a-1, starting at 82 px.
-			pFirePot_Sprites[0,a].SetMidPosition(279.0f/1024.0f, (82.0f + 134.0f*a + potWeightOffset * DataAdapter.getInt(DataAdapter.Flag.SphinxRoomLeftPotCount)) / SCREEN_HEIGHT);
-			pFirePot_Sprites[1,a].SetMidPosition(738.0f/1024.0f, (82.0f + 134.0f*a + potWeightOffset * DataAdapter.getInt(DataAdapter.Flag.SphinxRoomRightPotCount)) / SCREEN_HEIGHT);
-			pFirePotGlow_Sprites[0,a].SetMidPosition(279.0f/1024.0f, (82.0f + 134.0f*a + potWeightOffset * DataAdapter.getInt(DataAdapter.Flag.SphinxRoomLeftPotCount)) / SCREEN_HEIGHT);
-			pFirePotGlow_Sprites[1,a].SetMidPosition(738.0f/1024.0f, (82.0f + 134.0f*a + potWeightOffset * DataAdapter.getInt(DataAdapter.Flag.SphinxRoomRightPotCount)) / SCREEN_HEIGHT);
+			pFirePot_Sprites[0,a].SetMidPosition(279.0f/1024.0f, (82.0f + 134.0f*a) / SCREEN_HEIGHT + potWeightOffset * DataAdapter.getInt(DataAdapter.Flag.SphinxRoomLeftPotCount));
+			pFirePot_Sprites[1,a].SetMidPosition(738.0f/1024.0f, (82.0f + 134.0f*a) / SCREEN_HEIGHT + potWeightOffset * DataAdapter.getInt(DataAdapter.Flag.SphinxRoomRightPotCount));
+			pFirePotGlow_Sprites[0,a].SetMidPosition(279.0f/1024.0f, (82.0f + 134.0f*a) / SCREEN_HEIGHT + potWeightOffset * DataAdapter.getInt(DataAdapter.Flag.SphinxRoomLeftPotCount));
+			pFirePotGlow_Sprites[1,a].SetMidPosition(738.0f/1024.0f, (82.0f + 134.0f*a) / SCREEN_HEIGHT + potWeightOffset * DataAdapter.getInt(DataAdapter.Flag.SphinxRoomRightPotCount));
 			
 		}
 
@@ -186,12 +186,12 @@ public class SphinxRoomView : PuzzleGameView {
 		pLeftRings_Sprite = new PhantomSprite(pLeftRings_Texture);
 		// The rings hang lower by the same per-pot offset as the pots, so the chain and its pots
 		// stay together.
-		pLeftRings_Sprite.SetMidPosition(284.0f/1024.0f, (157.5f+potWeightOffset * DataAdapter.getInt(DataAdapter.Flag.SphinxRoomLeftPotCount))/SCREEN_HEIGHT);
+		pLeftRings_Sprite.SetMidPosition(284.0f/1024.0f, 157.5f/SCREEN_HEIGHT + potWeightOffset * DataAdapter.getInt(DataAdapter.Flag.SphinxRoomLeftPotCount));
 		
 		
 		// Right rings
 		pRightRings_Sprite = new PhantomSprite(pRightRings_Texture);
-		pRightRings_Sprite.SetMidPosition(740.0f/1024.0f, (157.5f+potWeightOffset * DataAdapter.getInt(DataAdapter.Flag.SphinxRoomRightPotCount))/SCREEN_HEIGHT);
+		pRightRings_Sprite.SetMidPosition(740.0f/1024.0f, 157.5f/SCREEN_HEIGHT + potWeightOffset * DataAdapter.getInt(DataAdapter.Flag.SphinxRoomRightPotCount));
 		
 		
 		// Paper_46
@@ -465,8 +465,8 @@ public class SphinxRoomView : PuzzleGameView {
 				// The stone loop plays while the lid moves, then fades out over 500 ms and is
 				// followed by the stop sound.
 				pFloorTrapR_Sprite.QueuePlaySound(PhantomUtil.PhantomGetTimeMS(), stoneLoopSound, true);
-				pFloorTrapR_Sprite.QueueFadeOutSound(PhantomUtil.PhantomGetTimeMS() + closeTime, 500.0f, stoneLoopSound, false);
-				pFloorTrapR_Sprite.QueuePlaySound(PhantomUtil.PhantomGetTimeMS() + closeTime, stoneStopSound);
+				pFloorTrapR_Sprite.QueueFadeOutSound(PhantomUtil.PhantomGetTimeMS() + openTime + closeTime, 500.0f, stoneLoopSound, false);
+				pFloorTrapR_Sprite.QueuePlaySound(PhantomUtil.PhantomGetTimeMS() + openTime + closeTime, stoneStopSound);
 				
 				
 				// Whip_and_staff
@@ -504,8 +504,8 @@ public class SphinxRoomView : PuzzleGameView {
 			// FloorTrapLeft
 			pFloorTrapL_Sprite.QueuePlaySound(PhantomUtil.PhantomGetTimeMS(), stoneActivateSound);
 			pFloorTrapL_Sprite.QueuePlaySound(PhantomUtil.PhantomGetTimeMS(), stoneLoopSound, true);
-			pFloorTrapL_Sprite.QueueFadeOutSound(PhantomUtil.PhantomGetTimeMS() + closeTime, 500.0f, stoneLoopSound, false);
-			pFloorTrapL_Sprite.QueuePlaySound(PhantomUtil.PhantomGetTimeMS() + closeTime, stoneStopSound);
+			pFloorTrapL_Sprite.QueueFadeOutSound(PhantomUtil.PhantomGetTimeMS() + openTime + closeTime, 500.0f, stoneLoopSound, false);
+			pFloorTrapL_Sprite.QueuePlaySound(PhantomUtil.PhantomGetTimeMS() + openTime + closeTime, stoneStopSound);
 			
 			
 			// Paper_47
@@ -657,6 +657,14 @@ public class SphinxRoomView : PuzzleGameView {
 					                                    new PhantomPoint(pFirePotGlow_Sprites[1,a].GetMidPosition().x, pFirePotGlow_Sprites[1,a].GetMidPosition().y + potWeightOffset),
 					                                    new PhantomPoint(pFirePotGlow_Sprites[1,a].GetMidPosition().x, pFirePotGlow_Sprites[1,a].GetMidPosition().y - pRightRings_Sprite.GetMidPosition().y -(260.0f/SCREEN_HEIGHT)),
 					                                    1500.0f);
+				}
+				
+				// The sphinx wakes just the same when the right scale is the last one filled.
+				if (DataAdapter.getInt(DataAdapter.Flag.SphinxRoomLeftPotCount) >= 3) {
+					sphinxVoiceSound.Play();
+					PopupText.showPopup("The Sphinx has awakened...\n\nand speaks!", 2000.0f);
+					PopupText.showPopup("I require an item.\nSolve this riddle by bringing me the item I require. Then receive your reward.", 1000.0f);
+					PopupText.showPopup("Used to hide, to play or steal,\n One man from one more conceal,\n What makes a man another man,\n Until removed his face reveal?");
 				}
 				
 			}
