@@ -15,10 +15,9 @@ public class HighPaySymbolTracker
 	}
 
 	/// <summary>
-	/// Listeners are removed only when the garbage collector finalizes the object, so a dropped
-	/// tracker can keep receiving events until then.
+	/// The dispatcher holds the listeners, so the owner removes them when it is destroyed.
 	/// </summary>
-	~HighPaySymbolTracker ()
+	public void Release ()
 	{
 		SlotEventDispatcher.RemoveSlotEventListener (SlotEventTypes.SCATTER_PAY, HandleScatterPay);
 		SlotEventDispatcher.RemoveSlotEventListener (SlotEventTypes.LINE_PAY, HandleLinePay);

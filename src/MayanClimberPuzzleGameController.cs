@@ -22,6 +22,7 @@ public class MayanClimberPuzzleGameController : SlotGameController
 		SlotEventDispatcher.RemoveSlotEventListener(SlotEventTypes.SPIN_STARTED, HandleSpinStarted);
 		SlotEventDispatcher.RemoveSlotEventListener(SlotEventTypes.PAYOUT, HandlePayout);
 		SlotEventDispatcher.RemoveSlotEventListener(SlotEventTypes.READY_FOR_NEW_SPIN, HandleReadyForNewSpin);
+		symbolTracker.Release();
 		base.OnDestroy();
 	}
 	

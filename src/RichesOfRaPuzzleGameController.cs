@@ -16,6 +16,7 @@ public class RichesOfRaPuzzleGameController : SlotGameController
 		// Unregister for notifications
 	    SlotEventDispatcher.RemoveSlotEventListener(SlotEventTypes.SPIN_STARTED, HandleSpinStarted);
 	    SlotEventDispatcher.RemoveSlotEventListener(SlotEventTypes.PAYOUT, HandlePayout);
+		symbolTracker.Release();
 		
 		base.OnDestroy();
 	}

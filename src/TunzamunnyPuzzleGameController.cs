@@ -22,6 +22,7 @@ public class TunzamunnyPuzzleGameController : SlotGameController {
 		SlotEventDispatcher.RemoveSlotEventListener(SlotEventTypes.FINISHED_LOADING, HandleFinishedLoading);
 		SlotEventDispatcher.RemoveSlotEventListener(SlotEventTypes.PAYOUT, HandlePayout);
 		SlotEventDispatcher.RemoveSlotEventListener(SlotEventTypes.READY_FOR_NEW_SPIN, HandleReadyForNewSpin);
+		symbolTracker.Release();
 		// Listeners are removed before base teardown, so no handler runs against a half-destroyed
 		// controller.
 		base.OnDestroy();
