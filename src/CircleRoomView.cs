@@ -235,6 +235,7 @@ public class CircleRoomView : PuzzleGameView {
         // rat pile
         if (x > 0.3369175f && y > 0.6210191f && x < 0.6854839f && y < 0.7675159f && !(bool)DataAdapter.getBool(DataAdapter.Flag.circleRoomRatsGone)) {
             PopupText.showPopup("Gross! I bet the left behind food supplies attracted the rats.");
+            return true;
         }
 		
 		// scarab table

@@ -395,15 +395,15 @@ public class EndingSequence : PhantomGame {
 		}
 		
 		// From the moment TheEnd sets this flag, clicks go only to the popup rectangles, including
-		// the 4500 ms before the popup becomes visible. The Map is loaded only after the flag is
-		// cleared.
+		// the 4500 ms before the popup becomes visible; the close button works only once it is
+		// visible. The Map is loaded only after the flag is cleared.
 		if(showingCongratsPopup) {
 			// Both rectangles are in normalised screen coordinates, matched to the CongratsPop
 			// artwork centred at (0.5, 0.5).
 			PhantomRect noButtonRect = new PhantomRect(0.7352085f,0.1862069f,0.047526717f,0.0724138f);
 			PhantomRect submitRect = new PhantomRect(0.3676043f,0.6672414f, 0.27740064f, 0.09482759f);
 			if(Input.GetMouseButtonDown(0)) {
-				if(noButtonRect.Contains(PhantomUtil.GetCurrentMouseCoord())) {
+				if(CongratsPopPhantomSprite.GetVisible() && noButtonRect.Contains(PhantomUtil.GetCurrentMouseCoord())) {
 					// Closing the popup stores the address when it passes EmailIsValid but does
 					// not set emailSubmitted. The next click then follows the normal path and
 					// loads the Map.

@@ -867,6 +867,7 @@ public class MapView : PuzzleGameView
 					{
 						InvalidEmailMessagePhantomSprite.SetVisible(true);
 						CodeEntryPhantomSprite.SetVisible(false);
+						showingCodeEntry = false;
 					}
 				}
 				// submit unlock code button
