@@ -163,7 +163,7 @@ public class PuzzleSlotGame : PhantomGame
 		"TunzDoor"
 	};
 
-	protected PhantomSample[] musicSounds = new PhantomSample[3];
+	protected PhantomSample[] musicSounds = new PhantomSample[NUMBER_OF_MUSIC_TRACKS];
 
 	/// <summary>
 	/// Builds a two-emitter sand effect: a large soft plume and small specks, both emitted from the
@@ -431,7 +431,7 @@ public class PuzzleSlotGame : PhantomGame
 		{
 			yield return new WaitForSeconds(waitTime / 1000f);
 		}
-		int shakeOffset = (int)((intensity * (float)Screen.width + intensity * (float)Screen.height) / 2f);
+		int shakeOffset = (int)((intensity * Screen.width + intensity * Screen.height) / 2f);
 		if (intensity < 0f)
 		{
 			shakeOffset = 5;
@@ -447,11 +447,11 @@ public class PuzzleSlotGame : PhantomGame
 		itemsTex2D = (Texture2D)Resources.Load("Textures/items");
 		LoadingTex2D = (Texture2D)Resources.Load("Textures/Loading");
 		inventoryBgSprite = new PhantomSprite(new PhantomTexture(inventoryAssetsTex2D, 0.15234375f, 1f, new PhantomRect(0.0078125f, 0.001953125f, 0.609375f, 0.6640625f)));
-		inventoryBgSprite.SetPosition(0.8496094f, 0f);
+		inventoryBgSprite.SetPosition(INVENTORY_X, 0f);
 		invUpArrowSprite = new PhantomSprite(new PhantomTexture(inventoryAssetsTex2D, 0.15234375f, 0.12f, new PhantomRect(0.0078125f, 0.001953125f, 0.609375f, 0.0796875f)));
-		invUpArrowSprite.SetPosition(0.8496094f, 0f);
+		invUpArrowSprite.SetPosition(INVENTORY_X, 0f);
 		invDownArrowSprite = new PhantomSprite(new PhantomTexture(inventoryAssetsTex2D, 0.15234375f, 0.12f, new PhantomRect(0.0078125f, 0.58632815f, 0.609375f, 0.0796875f)));
-		invDownArrowSprite.SetPosition(0.8496094f, 0.88f);
+		invDownArrowSprite.SetPosition(INVENTORY_X, 0.88f);
 		invUpArrowMOSprite = new PhantomSprite(new PhantomTexture(inventoryAssetsTex2D, 0.12011719f, 0.12058824f, new PhantomRect(0.0078125f, 0.66796875f, 0.48046875f, 0.080078125f)));
 		invUpArrowMOSprite.SetPosition(0.87890625f, 0.005882353f);
 		invDownArrowMOSprite = new PhantomSprite(new PhantomTexture(inventoryAssetsTex2D, 0.12011719f, 0.12058824f, new PhantomRect(0.0078125f, 0.75f, 0.48046875f, 0.080078125f)));
@@ -472,7 +472,7 @@ public class PuzzleSlotGame : PhantomGame
 		buttonPressSound.LoadSound("Sounds/ButtonPress");
 		travelFootstepsSound = new PhantomSample(true);
 		travelFootstepsSound.LoadSound("Sounds/TravelFootsteps");
-		for (int i = 0; i < 3; i++)
+		for (int i = 0; i < NUMBER_OF_MUSIC_TRACKS; i++)
 		{
 			musicSounds[i] = new PhantomSample(true);
 			musicSounds[i].LoadSound("Sounds/Music" + (i + 1), 1);
@@ -554,18 +554,18 @@ public class PuzzleSlotGame : PhantomGame
 		dustParticleSprite.Draw();
 		// When no music track is playing and the game is not paused, a random one of the three
 		// tracks is started. This gives continuous shuffled music.
-		bool flag = false;
-		for (int i = 0; i < 3; i++)
+		bool musicPlaying = false;
+		for (int i = 0; i < NUMBER_OF_MUSIC_TRACKS; i++)
 		{
 			if (musicSounds[i].IsPlaying())
 			{
-				flag = true;
+				musicPlaying = true;
 				break;
 			}
 		}
-		if (!flag && !isPaused)
+		if (!musicPlaying && !isPaused)
 		{
-			musicSounds[UnityEngine.Random.Range(0, 3)].Play();
+			musicSounds[UnityEngine.Random.Range(0, NUMBER_OF_MUSIC_TRACKS)].Play();
 		}
 	}
 
@@ -590,7 +590,7 @@ public class PuzzleSlotGame : PhantomGame
 		// exactly on the same picture as offset-1 with scrollT = 0.
 		if (scrollMode == ScrollMode.autoScrollUp)
 		{
-			scrollT += 0.1f;
+			scrollT += AUTO_SCROLL_SPEED;
 			if (scrollT > 1f)
 			{
 				scrollMode = ScrollMode.none;
@@ -602,23 +602,19 @@ public class PuzzleSlotGame : PhantomGame
 		{
 			// The auto-scroll down is the reverse. handleTap has already raised the offset and set
 			// scrollT to 1, so here scrollT only runs back to 0 with no further offset change.
-			scrollT -= 0.1f;
+			scrollT -= AUTO_SCROLL_SPEED;
 			if (scrollT < 0f)
 			{
 				scrollMode = ScrollMode.none;
 				scrollT = 0f;
 			}
 		}
-		else
+		else if (dragScrolling)
 		{
-			if (!dragScrolling)
-			{
-				return;
-			}
 			// Drag distance is converted to item slots: pixels / 680 gives a screen fraction, and
 			// / 0.12 turns that into slots. For example, a 40-pixel upward-to-downward move on a
 			// 680-high screen adds about 0.49 to scrollT.
-			scrollT += (mouseDownAt.y - Input.mousePosition.y) / 680f / 0.12f;
+			scrollT += (mouseDownAt.y - Input.mousePosition.y) / SCREEN_HEIGHT / 0.12f;
 			mouseDownAt.y = Input.mousePosition.y;
 			// scrollT is kept in [0,1]. Each full slot of drag becomes one step of
 			// inventoryOffset, so a fast drag can move several items in one frame.
@@ -693,111 +689,111 @@ public class PuzzleSlotGame : PhantomGame
 	private void drawInventory()
 	{
 		inventoryBgSprite.Draw();
-		// num is how far the panel has been slid sideways from its resting x. It is added to every
-		// item so the icons move with the panel as it slides in and out.
-		float num = inventoryBgSprite.GetPosition().x - 0.8496094f;
-		int num2;
+		// slideX is how far the panel has been slid sideways from its resting x. It is added to
+		// every item so the icons move with the panel as it slides in and out.
+		float slideX = inventoryBgSprite.GetPosition().x - INVENTORY_X;
+		int index;
 		if (scrollMode == ScrollMode.autoScrollDown)
 		{
 			// While scrolling down, the slot above the top one is also drawn so the item leaving
 			// the view slides out, not vanishes.
-			num2 = -3 + inventoryOffset;
-			if (num2 >= 0 && num2 < Inventory.inventory.Count)
+			index = -3 + inventoryOffset;
+			if (index >= 0 && index < Inventory.inventory.Count)
 			{
-				Inventory.inventory[num2].icon.SetScale(0.5f);
-				Inventory.inventory[num2].icon.SetPosition(0.883f + num, -0.045f + scrollT * 0.12f);
-				Inventory.inventory[num2].icon.Draw();
-				Inventory.inventory[num2].textShadow.SetScale(Inventory.inventory[num2].icon.GetScale());
+				Inventory.inventory[index].icon.SetScale(0.5f);
+				Inventory.inventory[index].icon.SetPosition(invItemXOffset + slideX, -0.045f + scrollT * 0.12f);
+				Inventory.inventory[index].icon.Draw();
+				Inventory.inventory[index].textShadow.SetScale(Inventory.inventory[index].icon.GetScale());
 				// The shadow sits one pixel right and one pixel down from the label: 1/1024 and
 				// 1/680 are a pixel in the 1024x680 layout. The label is 70 pixels times the icon
 				// scale below the icon's centre.
-				Inventory.inventory[num2].textShadow.SetMidPosition(Inventory.inventory[num2].icon.GetMidPosition().x + num + 1f / 1024f, Inventory.inventory[num2].icon.GetMidPosition().y + 70f * Inventory.inventory[num2].icon.GetScale() / 680f + 1f / 680f);
-				Inventory.inventory[num2].textShadow.Update();
-				Inventory.inventory[num2].textShadow.Draw();
-				Inventory.inventory[num2].text.SetScale(Inventory.inventory[num2].icon.GetScale());
-				Inventory.inventory[num2].text.SetMidPosition(Inventory.inventory[num2].icon.GetMidPosition().x + num, Inventory.inventory[num2].icon.GetMidPosition().y + 70f * Inventory.inventory[num2].icon.GetScale() / 680f);
-				Inventory.inventory[num2].text.Update();
-				Inventory.inventory[num2].text.Draw();
+				Inventory.inventory[index].textShadow.SetMidPosition(Inventory.inventory[index].icon.GetMidPosition().x + slideX + TEXT_SHADOW_OFFSET / SCREEN_WIDTH, Inventory.inventory[index].icon.GetMidPosition().y + 70f * Inventory.inventory[index].icon.GetScale() / SCREEN_HEIGHT + TEXT_SHADOW_OFFSET / SCREEN_HEIGHT);
+				Inventory.inventory[index].textShadow.Update();
+				Inventory.inventory[index].textShadow.Draw();
+				Inventory.inventory[index].text.SetScale(Inventory.inventory[index].icon.GetScale());
+				Inventory.inventory[index].text.SetMidPosition(Inventory.inventory[index].icon.GetMidPosition().x + slideX, Inventory.inventory[index].icon.GetMidPosition().y + 70f * Inventory.inventory[index].icon.GetScale() / SCREEN_HEIGHT);
+				Inventory.inventory[index].text.Update();
+				Inventory.inventory[index].text.Draw();
 			}
 		}
-		num2 = -2 + inventoryOffset;
-		if (num2 >= 0 && num2 < Inventory.inventory.Count)
+		index = -2 + inventoryOffset;
+		if (index >= 0 && index < Inventory.inventory.Count)
 		{
-			Inventory.inventory[num2].icon.SetScale(0.5f);
-			Inventory.inventory[num2].icon.SetPosition(0.883f + num, 0.075f + scrollT * 0.12f);
-			Inventory.inventory[num2].icon.Draw();
-			Inventory.inventory[num2].textShadow.SetScale(Inventory.inventory[num2].icon.GetScale());
-			Inventory.inventory[num2].textShadow.SetMidPosition(Inventory.inventory[num2].icon.GetMidPosition().x + num + 1f / 1024f, Inventory.inventory[num2].icon.GetMidPosition().y + 70f * Inventory.inventory[num2].icon.GetScale() / 680f + 1f / 680f);
-			Inventory.inventory[num2].textShadow.Update();
-			Inventory.inventory[num2].textShadow.Draw();
-			Inventory.inventory[num2].text.SetScale(Inventory.inventory[num2].icon.GetScale());
-			Inventory.inventory[num2].text.SetMidPosition(Inventory.inventory[num2].icon.GetMidPosition().x + num, Inventory.inventory[num2].icon.GetMidPosition().y + 70f * Inventory.inventory[num2].icon.GetScale() / 680f);
-			Inventory.inventory[num2].text.Update();
-			Inventory.inventory[num2].text.Draw();
+			Inventory.inventory[index].icon.SetScale(0.5f);
+			Inventory.inventory[index].icon.SetPosition(invItemXOffset + slideX, 0.075f + scrollT * 0.12f);
+			Inventory.inventory[index].icon.Draw();
+			Inventory.inventory[index].textShadow.SetScale(Inventory.inventory[index].icon.GetScale());
+			Inventory.inventory[index].textShadow.SetMidPosition(Inventory.inventory[index].icon.GetMidPosition().x + slideX + TEXT_SHADOW_OFFSET / SCREEN_WIDTH, Inventory.inventory[index].icon.GetMidPosition().y + 70f * Inventory.inventory[index].icon.GetScale() / SCREEN_HEIGHT + TEXT_SHADOW_OFFSET / SCREEN_HEIGHT);
+			Inventory.inventory[index].textShadow.Update();
+			Inventory.inventory[index].textShadow.Draw();
+			Inventory.inventory[index].text.SetScale(Inventory.inventory[index].icon.GetScale());
+			Inventory.inventory[index].text.SetMidPosition(Inventory.inventory[index].icon.GetMidPosition().x + slideX, Inventory.inventory[index].icon.GetMidPosition().y + 70f * Inventory.inventory[index].icon.GetScale() / SCREEN_HEIGHT);
+			Inventory.inventory[index].text.Update();
+			Inventory.inventory[index].text.Draw();
 		}
-		num2 = -1 + inventoryOffset;
-		if (num2 >= 0 && num2 < Inventory.inventory.Count)
+		index = -1 + inventoryOffset;
+		if (index >= 0 && index < Inventory.inventory.Count)
 		{
 			// The item just above the centre grows from half size to full as scrollT goes 0 to 1,
 			// so it becomes the new centre item at the end of an upward scroll.
-			Inventory.inventory[num2].icon.SetScale(Mathf.SmoothStep(0.5f, 1f, scrollT));
-			Inventory.inventory[num2].icon.SetPosition(Mathf.SmoothStep(0.883f + num, 0.86f, scrollT), 0.2f + scrollT * 0.2f);
-			Inventory.inventory[num2].icon.Draw();
-			Inventory.inventory[num2].textShadow.SetScale(Inventory.inventory[num2].icon.GetScale());
-			Inventory.inventory[num2].textShadow.SetMidPosition(Inventory.inventory[num2].icon.GetMidPosition().x + num + 1f / 1024f, Inventory.inventory[num2].icon.GetMidPosition().y + 70f * Inventory.inventory[num2].icon.GetScale() / 680f + 1f / 680f);
-			Inventory.inventory[num2].textShadow.Update();
-			Inventory.inventory[num2].textShadow.Draw();
-			Inventory.inventory[num2].text.SetScale(Inventory.inventory[num2].icon.GetScale());
-			Inventory.inventory[num2].text.SetMidPosition(Inventory.inventory[num2].icon.GetMidPosition().x + num, Inventory.inventory[num2].icon.GetMidPosition().y + 70f * Inventory.inventory[num2].icon.GetScale() / 680f);
-			Inventory.inventory[num2].text.Update();
-			Inventory.inventory[num2].text.Draw();
+			Inventory.inventory[index].icon.SetScale(Mathf.SmoothStep(0.5f, 1f, scrollT));
+			Inventory.inventory[index].icon.SetPosition(Mathf.SmoothStep(invItemXOffset + slideX, 0.86f, scrollT), 0.2f + scrollT * 0.2f);
+			Inventory.inventory[index].icon.Draw();
+			Inventory.inventory[index].textShadow.SetScale(Inventory.inventory[index].icon.GetScale());
+			Inventory.inventory[index].textShadow.SetMidPosition(Inventory.inventory[index].icon.GetMidPosition().x + slideX + TEXT_SHADOW_OFFSET / SCREEN_WIDTH, Inventory.inventory[index].icon.GetMidPosition().y + 70f * Inventory.inventory[index].icon.GetScale() / SCREEN_HEIGHT + TEXT_SHADOW_OFFSET / SCREEN_HEIGHT);
+			Inventory.inventory[index].textShadow.Update();
+			Inventory.inventory[index].textShadow.Draw();
+			Inventory.inventory[index].text.SetScale(Inventory.inventory[index].icon.GetScale());
+			Inventory.inventory[index].text.SetMidPosition(Inventory.inventory[index].icon.GetMidPosition().x + slideX, Inventory.inventory[index].icon.GetMidPosition().y + 70f * Inventory.inventory[index].icon.GetScale() / SCREEN_HEIGHT);
+			Inventory.inventory[index].text.Update();
+			Inventory.inventory[index].text.Draw();
 		}
-		num2 = 0 + inventoryOffset;
-		if (num2 >= 0 && num2 < Inventory.inventory.Count)
+		index = 0 + inventoryOffset;
+		if (index >= 0 && index < Inventory.inventory.Count)
 		{
 			// The centre item shrinks from full to half size as it leaves the centre. The
 			// SmoothStep curve mirrors the one on the item above, so the two swap sizes together.
-			Inventory.inventory[num2].icon.SetScale(Mathf.SmoothStep(1f, 0.5f, scrollT));
-			Inventory.inventory[num2].icon.SetPosition(Mathf.SmoothStep(0.86f, 0.883f, scrollT) + num, 0.4f + scrollT * 0.2f);
-			Inventory.inventory[num2].icon.Draw();
-			Inventory.inventory[num2].textShadow.SetScale(Inventory.inventory[num2].icon.GetScale());
-			Inventory.inventory[num2].textShadow.SetMidPosition(Inventory.inventory[num2].icon.GetMidPosition().x + num + 1f / 1024f, Inventory.inventory[num2].icon.GetMidPosition().y + 70f * Inventory.inventory[num2].icon.GetScale() / 680f + 1f / 680f);
-			Inventory.inventory[num2].textShadow.Update();
-			Inventory.inventory[num2].textShadow.Draw();
-			Inventory.inventory[num2].text.SetScale(Inventory.inventory[num2].icon.GetScale());
-			Inventory.inventory[num2].text.SetMidPosition(Inventory.inventory[num2].icon.GetMidPosition().x + num, Inventory.inventory[num2].icon.GetMidPosition().y + 70f * Inventory.inventory[num2].icon.GetScale() / 680f);
-			Inventory.inventory[num2].text.Update();
-			Inventory.inventory[num2].text.Draw();
+			Inventory.inventory[index].icon.SetScale(Mathf.SmoothStep(1f, 0.5f, scrollT));
+			Inventory.inventory[index].icon.SetPosition(Mathf.SmoothStep(0.86f, invItemXOffset, scrollT) + slideX, 0.4f + scrollT * 0.2f);
+			Inventory.inventory[index].icon.Draw();
+			Inventory.inventory[index].textShadow.SetScale(Inventory.inventory[index].icon.GetScale());
+			Inventory.inventory[index].textShadow.SetMidPosition(Inventory.inventory[index].icon.GetMidPosition().x + slideX + TEXT_SHADOW_OFFSET / SCREEN_WIDTH, Inventory.inventory[index].icon.GetMidPosition().y + 70f * Inventory.inventory[index].icon.GetScale() / SCREEN_HEIGHT + TEXT_SHADOW_OFFSET / SCREEN_HEIGHT);
+			Inventory.inventory[index].textShadow.Update();
+			Inventory.inventory[index].textShadow.Draw();
+			Inventory.inventory[index].text.SetScale(Inventory.inventory[index].icon.GetScale());
+			Inventory.inventory[index].text.SetMidPosition(Inventory.inventory[index].icon.GetMidPosition().x + slideX, Inventory.inventory[index].icon.GetMidPosition().y + 70f * Inventory.inventory[index].icon.GetScale() / SCREEN_HEIGHT);
+			Inventory.inventory[index].text.Update();
+			Inventory.inventory[index].text.Draw();
 		}
-		num2 = 1 + inventoryOffset;
-		if (num2 >= 0 && num2 < Inventory.inventory.Count)
+		index = 1 + inventoryOffset;
+		if (index >= 0 && index < Inventory.inventory.Count)
 		{
-			Inventory.inventory[num2].icon.SetScale(0.5f);
-			Inventory.inventory[num2].icon.SetPosition(0.883f + num, 0.61f + scrollT * 0.12f);
-			Inventory.inventory[num2].icon.Draw();
-			Inventory.inventory[num2].textShadow.SetScale(Inventory.inventory[num2].icon.GetScale());
-			Inventory.inventory[num2].textShadow.SetMidPosition(Inventory.inventory[num2].icon.GetMidPosition().x + num + 1f / 1024f, Inventory.inventory[num2].icon.GetMidPosition().y + 70f * Inventory.inventory[num2].icon.GetScale() / 680f + 1f / 680f);
-			Inventory.inventory[num2].textShadow.Update();
-			Inventory.inventory[num2].textShadow.Draw();
-			Inventory.inventory[num2].text.SetScale(Inventory.inventory[num2].icon.GetScale());
-			Inventory.inventory[num2].text.SetMidPosition(Inventory.inventory[num2].icon.GetMidPosition().x + num, Inventory.inventory[num2].icon.GetMidPosition().y + 70f * Inventory.inventory[num2].icon.GetScale() / 680f);
-			Inventory.inventory[num2].text.Update();
-			Inventory.inventory[num2].text.Draw();
+			Inventory.inventory[index].icon.SetScale(0.5f);
+			Inventory.inventory[index].icon.SetPosition(invItemXOffset + slideX, 0.61f + scrollT * 0.12f);
+			Inventory.inventory[index].icon.Draw();
+			Inventory.inventory[index].textShadow.SetScale(Inventory.inventory[index].icon.GetScale());
+			Inventory.inventory[index].textShadow.SetMidPosition(Inventory.inventory[index].icon.GetMidPosition().x + slideX + TEXT_SHADOW_OFFSET / SCREEN_WIDTH, Inventory.inventory[index].icon.GetMidPosition().y + 70f * Inventory.inventory[index].icon.GetScale() / SCREEN_HEIGHT + TEXT_SHADOW_OFFSET / SCREEN_HEIGHT);
+			Inventory.inventory[index].textShadow.Update();
+			Inventory.inventory[index].textShadow.Draw();
+			Inventory.inventory[index].text.SetScale(Inventory.inventory[index].icon.GetScale());
+			Inventory.inventory[index].text.SetMidPosition(Inventory.inventory[index].icon.GetMidPosition().x + slideX, Inventory.inventory[index].icon.GetMidPosition().y + 70f * Inventory.inventory[index].icon.GetScale() / SCREEN_HEIGHT);
+			Inventory.inventory[index].text.Update();
+			Inventory.inventory[index].text.Draw();
 		}
-		num2 = 2 + inventoryOffset;
-		if (num2 >= 0 && num2 < Inventory.inventory.Count)
+		index = 2 + inventoryOffset;
+		if (index >= 0 && index < Inventory.inventory.Count)
 		{
-			Inventory.inventory[num2].icon.SetScale(0.5f);
-			Inventory.inventory[num2].icon.SetPosition(0.883f + num, 0.735f + scrollT * 0.12f);
-			Inventory.inventory[num2].icon.Draw();
-			Inventory.inventory[num2].textShadow.SetScale(Inventory.inventory[num2].icon.GetScale());
-			Inventory.inventory[num2].textShadow.SetMidPosition(Inventory.inventory[num2].icon.GetMidPosition().x + num + 1f / 1024f, Inventory.inventory[num2].icon.GetMidPosition().y + 70f * Inventory.inventory[num2].icon.GetScale() / 680f + 1f / 680f);
-			Inventory.inventory[num2].textShadow.Update();
-			Inventory.inventory[num2].textShadow.Draw();
-			Inventory.inventory[num2].text.SetScale(Inventory.inventory[num2].icon.GetScale());
-			Inventory.inventory[num2].text.SetMidPosition(Inventory.inventory[num2].icon.GetMidPosition().x + num, Inventory.inventory[num2].icon.GetMidPosition().y + 70f * Inventory.inventory[num2].icon.GetScale() / 680f);
-			Inventory.inventory[num2].text.Update();
-			Inventory.inventory[num2].text.Draw();
+			Inventory.inventory[index].icon.SetScale(0.5f);
+			Inventory.inventory[index].icon.SetPosition(invItemXOffset + slideX, 0.735f + scrollT * 0.12f);
+			Inventory.inventory[index].icon.Draw();
+			Inventory.inventory[index].textShadow.SetScale(Inventory.inventory[index].icon.GetScale());
+			Inventory.inventory[index].textShadow.SetMidPosition(Inventory.inventory[index].icon.GetMidPosition().x + slideX + TEXT_SHADOW_OFFSET / SCREEN_WIDTH, Inventory.inventory[index].icon.GetMidPosition().y + 70f * Inventory.inventory[index].icon.GetScale() / SCREEN_HEIGHT + TEXT_SHADOW_OFFSET / SCREEN_HEIGHT);
+			Inventory.inventory[index].textShadow.Update();
+			Inventory.inventory[index].textShadow.Draw();
+			Inventory.inventory[index].text.SetScale(Inventory.inventory[index].icon.GetScale());
+			Inventory.inventory[index].text.SetMidPosition(Inventory.inventory[index].icon.GetMidPosition().x + slideX, Inventory.inventory[index].icon.GetMidPosition().y + 70f * Inventory.inventory[index].icon.GetScale() / SCREEN_HEIGHT);
+			Inventory.inventory[index].text.Update();
+			Inventory.inventory[index].text.Draw();
 		}
 		invUpArrowSprite.Draw();
 		invDownArrowSprite.Draw();
@@ -825,7 +821,7 @@ public class PuzzleSlotGame : PhantomGame
 		{
 			// The dragged icon follows the pointer. Unity's mouse y starts at the bottom, so it is
 			// flipped to the top-down fractions the sprites use.
-			draggedItem.icon.SetMidPosition((float)Input.mousePosition.x / (float)Screen.width, 1f - (float)Input.mousePosition.y / (float)Screen.height);
+			draggedItem.icon.SetMidPosition(Input.mousePosition.x / Screen.width, 1f - Input.mousePosition.y / Screen.height);
 			draggedItem.icon.Draw();
 		}
 	}
@@ -882,56 +878,56 @@ public class PuzzleSlotGame : PhantomGame
 			PlayHallAmb();
 			currentView = door4View;
 			mapView.FindPath(MapView.NodeNames.door4, initialLoad);
-			DataAdapter.setInt(DataAdapter.Flag.lastArea, 3);
+			DataAdapter.setInt(DataAdapter.Flag.lastArea, (int)MapLocations.door4);
 		}
 		else if (viewName.Equals("Door3"))
 		{
 			PlayHallAmb();
 			currentView = door3View;
 			mapView.FindPath(MapView.NodeNames.door3, initialLoad);
-			DataAdapter.setInt(DataAdapter.Flag.lastArea, 2);
+			DataAdapter.setInt(DataAdapter.Flag.lastArea, (int)MapLocations.door3);
 		}
 		else if (viewName.Equals("RaDoor"))
 		{
 			PlayTorchAmb();
 			currentView = raDoorView;
 			mapView.FindPath(MapView.NodeNames.raDoor, initialLoad);
-			DataAdapter.setInt(DataAdapter.Flag.lastArea, 5);
+			DataAdapter.setInt(DataAdapter.Flag.lastArea, (int)MapLocations.raDoor);
 		}
 		else if (viewName.Equals("TunzDoor"))
 		{
 			PlayTorchAmb();
 			currentView = tunzDoorView;
 			mapView.FindPath(MapView.NodeNames.tunzamunnyDoor, initialLoad);
-			DataAdapter.setInt(DataAdapter.Flag.lastArea, 9);
+			DataAdapter.setInt(DataAdapter.Flag.lastArea, (int)MapLocations.tunzamunnyDoor);
 		}
 		else if (viewName.Equals("SarcophagusRoomA"))
 		{
 			PlayHallAmb();
 			currentView = sarcophagusRoomAView;
 			mapView.FindPath(MapView.NodeNames.sarcophagusRoomA, initialLoad);
-			DataAdapter.setInt(DataAdapter.Flag.lastArea, 6);
+			DataAdapter.setInt(DataAdapter.Flag.lastArea, (int)MapLocations.sarcophagusRoomA);
 		}
 		else if (viewName.Equals("SarcophagusRoomB"))
 		{
 			PlayHallAmb();
 			currentView = sarcophagusRoomBView;
 			mapView.FindPath(MapView.NodeNames.sarcophagusRoomB, initialLoad);
-			DataAdapter.setInt(DataAdapter.Flag.lastArea, 7);
+			DataAdapter.setInt(DataAdapter.Flag.lastArea, (int)MapLocations.sarcophagusRoomB);
 		}
 		else if (viewName.Equals("SphinxRoom"))
 		{
 			PlayTorchAmb();
 			currentView = sphinxRoomView;
 			mapView.FindPath(MapView.NodeNames.sphinxRoom, initialLoad);
-			DataAdapter.setInt(DataAdapter.Flag.lastArea, 8);
+			DataAdapter.setInt(DataAdapter.Flag.lastArea, (int)MapLocations.sphinxRoom);
 		}
 		else if (viewName.Equals("MayanRoom"))
 		{
 			PlayHallAmb();
 			currentView = mayanRoomView;
 			mapView.FindPath(MapView.NodeNames.mayanRoom, initialLoad);
-			DataAdapter.setInt(DataAdapter.Flag.lastArea, 4);
+			DataAdapter.setInt(DataAdapter.Flag.lastArea, (int)MapLocations.mayanRoom);
 		}
 		else if (viewName.Equals("RockPaperScissors"))
 		{
@@ -943,7 +939,7 @@ public class PuzzleSlotGame : PhantomGame
 			PlayTorchAmb();
 			currentView = circleRoomView;
 			mapView.FindPath(MapView.NodeNames.circleRoom, initialLoad);
-			DataAdapter.setInt(DataAdapter.Flag.lastArea, 1);
+			DataAdapter.setInt(DataAdapter.Flag.lastArea, (int)MapLocations.circleRoom);
 		}
 		else if (viewName.Equals("TicTacToe"))
 		{
@@ -1024,8 +1020,8 @@ public class PuzzleSlotGame : PhantomGame
 			{
 				// Movement is measured as a fraction of screen width. Below 2% it is still a tap,
 				// and above it the gesture becomes a drag.
-				float num = (mousePosition - mouseDownAt).magnitude / (float)Screen.width;
-				if (num > 0.02f)
+				float moved = (mousePosition - mouseDownAt).magnitude / Screen.width;
+				if (moved > 0.02f)
 				{
 					dragStarted = true;
 					// The gesture counts as a sideways drag unless the vertical motion is more
@@ -1071,15 +1067,15 @@ public class PuzzleSlotGame : PhantomGame
 				dragScrolling = false;
 				return;
 			}
-			Vector3 mousePosition2 = Input.mousePosition;
-			float num2 = (mousePosition2 - mouseDownAt).magnitude / (float)Screen.width;
-			if (num2 <= 0.02f)
+			Vector3 mousePosition = Input.mousePosition;
+			float moved = (mousePosition - mouseDownAt).magnitude / Screen.width;
+			if (moved <= 0.02f)
 			{
-				float num3 = (float)Input.mousePosition.x / (float)Screen.width;
-				float num4 = 1f - (float)Input.mousePosition.y / (float)Screen.height;
+				float tapX = Input.mousePosition.x / Screen.width;
+				float tapY = 1f - Input.mousePosition.y / Screen.height;
 				// A short press that the inventory does not use falls through to the view's own
 				// input handling below.
-				if (handleTap(num3, num4))
+				if (handleTap(tapX, tapY))
 				{
 					return;
 				}
@@ -1097,12 +1093,12 @@ public class PuzzleSlotGame : PhantomGame
 		// two above the centre to two below. The centre band, 0.357 to 0.651, is the tallest
 		// because the centre item is drawn at full size. Slots that would fall outside the list
 		// are checked before indexing.
-		float num = 0.6512739f;
-		float num2 = 0.7643312f;
-		float num3 = 0.8837579f;
-		float num4 = 0.1289809f;
-		float num5 = 0.2404459f;
-		float num6 = 0.3566879f;
+		float centreBottom = 0.6512739f;
+		float belowBottom = 0.7643312f;
+		float twoBelowBottom = 0.8837579f;
+		float twoAboveTop = 0.1289809f;
+		float aboveTop = 0.2404459f;
+		float centreTop = 0.3566879f;
 		if (inventoryState == InventoryState.visible)
 		{
 			if (x > 0.876f && y < 0.12f)
@@ -1140,42 +1136,42 @@ public class PuzzleSlotGame : PhantomGame
 			{
 				if (scrollMode == ScrollMode.none)
 				{
-					InventoryItem inventoryItem = null;
-					if (y >= num4 && y < num5 && inventoryOffset >= 2)
+					InventoryItem tapped = null;
+					if (y >= twoAboveTop && y < aboveTop && inventoryOffset >= 2)
 					{
-						inventoryItem = Inventory.inventory[inventoryOffset - 2];
+						tapped = Inventory.inventory[inventoryOffset - 2];
 					}
-					else if (y >= num5 && y < num6 && inventoryOffset >= 1)
+					else if (y >= aboveTop && y < centreTop && inventoryOffset >= 1)
 					{
-						inventoryItem = Inventory.inventory[inventoryOffset - 1];
+						tapped = Inventory.inventory[inventoryOffset - 1];
 					}
-					else if (y >= num6 && y < num && inventoryOffset < Inventory.inventory.Count)
+					else if (y >= centreTop && y < centreBottom && inventoryOffset < Inventory.inventory.Count)
 					{
 						// UpdateInventory keeps inventoryOffset below Count whenever the list is
 						// not empty, so this only passes over an empty inventory.
-						inventoryItem = Inventory.inventory[inventoryOffset];
+						tapped = Inventory.inventory[inventoryOffset];
 					}
-					else if (y >= num && y < num2 && inventoryOffset + 1 < Inventory.inventory.Count)
+					else if (y >= centreBottom && y < belowBottom && inventoryOffset + 1 < Inventory.inventory.Count)
 					{
-						inventoryItem = Inventory.inventory[inventoryOffset + 1];
+						tapped = Inventory.inventory[inventoryOffset + 1];
 					}
-					else if (y >= num2 && y < num3 && inventoryOffset + 2 < Inventory.inventory.Count)
+					else if (y >= belowBottom && y < twoBelowBottom && inventoryOffset + 2 < Inventory.inventory.Count)
 					{
-						inventoryItem = Inventory.inventory[inventoryOffset + 2];
+						tapped = Inventory.inventory[inventoryOffset + 2];
 					}
-					if (inventoryItem != null)
+					if (tapped != null)
 					{
 						buttonPressSound.Play();
-						PopupText.showPopup(inventoryItem.description, Inventory.InventoryFactory(inventoryItem.itemId).icon, false);
+						PopupText.showPopup(tapped.description, Inventory.InventoryFactory(tapped.itemId).icon, false);
 						return true;
 					}
 				}
 			}
-			else if (x > 0.855f && scrollMode == ScrollMode.none && y >= num6 && y < num && inventoryOffset < Inventory.inventory.Count)
+			else if (x > 0.855f && scrollMode == ScrollMode.none && y >= centreTop && y < centreBottom && inventoryOffset < Inventory.inventory.Count)
 			{
-				InventoryItem inventoryItem2 = Inventory.inventory[inventoryOffset];
+				InventoryItem middleItem = Inventory.inventory[inventoryOffset];
 				buttonPressSound.Play();
-				PopupText.showPopup(inventoryItem2.description, Inventory.InventoryFactory(inventoryItem2.itemId).icon, false);
+				PopupText.showPopup(middleItem.description, Inventory.InventoryFactory(middleItem.itemId).icon, false);
 				return true;
 			}
 		}
@@ -1186,10 +1182,9 @@ public class PuzzleSlotGame : PhantomGame
 	{
 		// A drag only starts from the inventory when the press began on the panel (x beyond 0.8496
 		// of the width) and the panel is fully shown, not sliding.
-		if (inventoryState == InventoryState.visible && (float)mouseDownAt.x > 0.8496094f * (float)Screen.width)
+		if (inventoryState == InventoryState.visible && mouseDownAt.x > INVENTORY_X * Screen.width)
 		{
 			InventoryItem inventoryItem = null;
-			float num = PhantomUtil.GetCurrentMouseCoord().y;
 			// These are the same slot bands as in handleTap, so the item that gets dragged is the
 			// one a tap there would describe.
 			if (PhantomUtil.GetCurrentMouseCoord().y >= 0.1289809f && PhantomUtil.GetCurrentMouseCoord().y < 0.2404459f && inventoryOffset >= 2)
@@ -1226,7 +1221,7 @@ public class PuzzleSlotGame : PhantomGame
 	{
 		// A vertical drag starting on the visible panel is taken as an inventory scroll, and
 		// scrollT is reset to start counting from the press point.
-		if (inventoryState == InventoryState.visible && (float)mouseDownAt.x > 0.8496094f * (float)Screen.width)
+		if (inventoryState == InventoryState.visible && mouseDownAt.x > INVENTORY_X * Screen.width)
 		{
 			buttonPressSound.Play();
 			scrollT = 0f;
@@ -1240,7 +1235,7 @@ public class PuzzleSlotGame : PhantomGame
 	{
 		if (inventoryState == InventoryState.visible && draggedItem != null && currentView != null)
 		{
-			currentView.onItemDragDropped(draggedItem, (float)Input.mousePosition.x / (float)Screen.width, 1f - (float)Input.mousePosition.y / (float)Screen.height);
+			currentView.onItemDragDropped(draggedItem, Input.mousePosition.x / Screen.width, 1f - Input.mousePosition.y / Screen.height);
 			draggedItem = null;
 		}
 	}
