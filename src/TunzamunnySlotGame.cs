@@ -331,7 +331,7 @@ public class TunzamunnySlotGame : PhantomFiveReelConvertedSlotGame
 	{
 		switch (iUniqueID)
 		{
-		case 0:
+		case TUNZAMUNNY_BONUS_SECOND_SCREEN:
 			return "Bonus";
 		default:
 			return string.Empty;
@@ -567,25 +567,25 @@ public class TunzamunnySlotGame : PhantomFiveReelConvertedSlotGame
 	public override void InitSymbolPays()
 	{
 		base.InitSymbolPays();
-		iSymbolRank[9] = 0;
-		iSymbolRank[0] = 1;
-		iSymbolRank[1] = 2;
-		iSymbolRank[2] = 3;
-		iSymbolRank[3] = 4;
-		iSymbolRank[4] = 5;
-		iSymbolRank[5] = 6;
-		iSymbolRank[6] = 7;
-		AddSymbolPay(0, 0, 2, 25, 250, 1000);
-		AddSymbolPay(1, 0, 2, 20, 75, 500);
-		AddSymbolPay(2, 0, 0, 15, 60, 300);
-		AddSymbolPay(3, 0, 0, 15, 50, 250);
-		AddSymbolPay(4, 0, 0, 10, 40, 250);
-		AddSymbolPay(5, 0, 0, 10, 30, 100);
-		AddSymbolPay(6, 0, 0, 8, 20, 100);
-		AddSymbolPay(7, 0, 0, 8, 20, 80);
-		AddSymbolPay(8, 0, 0, 6, 20, 80);
-		AddSymbolPay(9, 0, 2, 30, 250, 5000);
-		AddSymbolPay(10, 0, 0, 0, 0, 0);
+		iSymbolRank[TUNZAMUNNY_SYMBOL_WILD] = 0;
+		iSymbolRank[TUNZAMUNNY_SYMBOL_RA] = 1;
+		iSymbolRank[TUNZAMUNNY_SYMBOL_ANUBIS] = 2;
+		iSymbolRank[TUNZAMUNNY_SYMBOL_SCARAB] = 3;
+		iSymbolRank[TUNZAMUNNY_SYMBOL_ANKH] = 4;
+		iSymbolRank[TUNZAMUNNY_SYMBOL_GOLD] = 5;
+		iSymbolRank[TUNZAMUNNY_SYMBOL_TABLET] = 6;
+		iSymbolRank[TUNZAMUNNY_SYMBOL_SCROLL] = 7;
+		AddSymbolPay(TUNZAMUNNY_SYMBOL_RA, 0, 2, 25, 250, 1000);
+		AddSymbolPay(TUNZAMUNNY_SYMBOL_ANUBIS, 0, 2, 20, 75, 500);
+		AddSymbolPay(TUNZAMUNNY_SYMBOL_SCARAB, 0, 0, 15, 60, 300);
+		AddSymbolPay(TUNZAMUNNY_SYMBOL_ANKH, 0, 0, 15, 50, 250);
+		AddSymbolPay(TUNZAMUNNY_SYMBOL_GOLD, 0, 0, 10, 40, 250);
+		AddSymbolPay(TUNZAMUNNY_SYMBOL_TABLET, 0, 0, 10, 30, 100);
+		AddSymbolPay(TUNZAMUNNY_SYMBOL_SCROLL, 0, 0, 8, 20, 100);
+		AddSymbolPay(TUNZAMUNNY_SYMBOL_STATUE, 0, 0, 8, 20, 80);
+		AddSymbolPay(TUNZAMUNNY_SYMBOL_GLYPH, 0, 0, 6, 20, 80);
+		AddSymbolPay(TUNZAMUNNY_SYMBOL_WILD, 0, 2, 30, 250, 5000);
+		AddSymbolPay(TUNZAMUNNY_SYMBOL_BONUS, 0, 0, 0, 0, 0);
 	}
 
 	/// <summary>
@@ -750,18 +750,18 @@ public class TunzamunnySlotGame : PhantomFiveReelConvertedSlotGame
 		m_pSymbolAnims.AddTexture(new PhantomTexture(SymbolAnim2Texture), 8, 8, 1024f, 1024f);
 		m_pSymbolAnims.AddTexture(new PhantomTexture(SymbolAnim3Texture), 8, 4, 1024f, 512f);
 		m_pBonusSymbolAnim = new PhantomTileMap(new PhantomTexture(BonusSymbolAnimTexture), 0.15625f * SlotUtilityFunctions.GetSymbolSizeRatio(m_eSlotType).x, 0.20833333f * SlotUtilityFunctions.GetSymbolSizeRatio(m_eSlotType).y, 160f, 160f, 6, 6, 1, 1024f, 1024f);
-		animatingSymbols = new AnimatingTileMap[11];
-		animatingSymbols[3] = new AnimatingTileMap(m_pStaticSymbols, m_pSymbolAnims, 0, 0, 22, 15f);
-		animatingSymbols[1] = new AnimatingTileMap(m_pStaticSymbols, m_pSymbolAnims, 1, 23, 52, 15f);
-		animatingSymbols[10] = new AnimatingTileMap(m_pStaticSymbols, m_pBonusSymbolAnim, 2, 0, 30, 15f);
-		animatingSymbols[8] = new AnimatingTileMap(m_pStaticSymbols, null, 3, 0, -1, 15f);
-		animatingSymbols[4] = new AnimatingTileMap(m_pStaticSymbols, m_pSymbolAnims, 4, 53, 83, 15f);
-		animatingSymbols[0] = new AnimatingTileMap(m_pStaticSymbols, m_pSymbolAnims, 5, 84, 113, 15f);
-		animatingSymbols[2] = new AnimatingTileMap(m_pStaticSymbols, m_pSymbolAnims, 6, 114, 143, 15f);
-		animatingSymbols[6] = new AnimatingTileMap(m_pStaticSymbols, null, 7, 0, -1, 15f);
-		animatingSymbols[7] = new AnimatingTileMap(m_pStaticSymbols, null, 8, 0, -1, 15f);
-		animatingSymbols[5] = new AnimatingTileMap(m_pStaticSymbols, null, 9, 0, -1, 15f);
-		animatingSymbols[9] = new AnimatingTileMap(m_pStaticSymbols, null, 10, 0, -1, 15f);
+		animatingSymbols = new AnimatingTileMap[TUNZAMUNNY_SYMBOL_COUNT];
+		animatingSymbols[TUNZAMUNNY_SYMBOL_ANKH] = new AnimatingTileMap(m_pStaticSymbols, m_pSymbolAnims, 0, 0, 22, 15f);
+		animatingSymbols[TUNZAMUNNY_SYMBOL_ANUBIS] = new AnimatingTileMap(m_pStaticSymbols, m_pSymbolAnims, 1, 23, 52, 15f);
+		animatingSymbols[TUNZAMUNNY_SYMBOL_BONUS] = new AnimatingTileMap(m_pStaticSymbols, m_pBonusSymbolAnim, 2, 0, 30, 15f);
+		animatingSymbols[TUNZAMUNNY_SYMBOL_GLYPH] = new AnimatingTileMap(m_pStaticSymbols, null, 3, 0, -1, 15f);
+		animatingSymbols[TUNZAMUNNY_SYMBOL_GOLD] = new AnimatingTileMap(m_pStaticSymbols, m_pSymbolAnims, 4, 53, 83, 15f);
+		animatingSymbols[TUNZAMUNNY_SYMBOL_RA] = new AnimatingTileMap(m_pStaticSymbols, m_pSymbolAnims, 5, 84, 113, 15f);
+		animatingSymbols[TUNZAMUNNY_SYMBOL_SCARAB] = new AnimatingTileMap(m_pStaticSymbols, m_pSymbolAnims, 6, 114, 143, 15f);
+		animatingSymbols[TUNZAMUNNY_SYMBOL_SCROLL] = new AnimatingTileMap(m_pStaticSymbols, null, 7, 0, -1, 15f);
+		animatingSymbols[TUNZAMUNNY_SYMBOL_STATUE] = new AnimatingTileMap(m_pStaticSymbols, null, 8, 0, -1, 15f);
+		animatingSymbols[TUNZAMUNNY_SYMBOL_TABLET] = new AnimatingTileMap(m_pStaticSymbols, null, 9, 0, -1, 15f);
+		animatingSymbols[TUNZAMUNNY_SYMBOL_WILD] = new AnimatingTileMap(m_pStaticSymbols, null, 10, 0, -1, 15f);
 		InitBonusGraphics();
 	}
 
@@ -1053,7 +1053,7 @@ public class TunzamunnySlotGame : PhantomFiveReelConvertedSlotGame
 		int bestSymbol = 0;
 		int bestCredits = -1;
 		string result = string.Empty;
-		string[] symbolSounds = new string[11]
+		string[] symbolSounds = new string[TUNZAMUNNY_SYMBOL_COUNT]
 		{
 			"TZRa",
 			"TZAnubis",
@@ -1082,7 +1082,7 @@ public class TunzamunnySlotGame : PhantomFiveReelConvertedSlotGame
 		{
 			if (currentWinningLines[i].winningLineType == WinningLineTypes.PAY_LINE)
 			{
-				for (int j = 0; j < 11; j++)
+				for (int j = 0; j < TUNZAMUNNY_SYMBOL_COUNT; j++)
 				{
 					if (currentWinningLines[i].IsWinningSymbolType(j))
 					{
@@ -1208,7 +1208,7 @@ public class TunzamunnySlotGame : PhantomFiveReelConvertedSlotGame
 
 	public override int GetWildSymbol()
 	{
-		return 9;
+		return TUNZAMUNNY_SYMBOL_WILD;
 	}
 
 	public override int GetScatterSymbol()
@@ -1218,7 +1218,7 @@ public class TunzamunnySlotGame : PhantomFiveReelConvertedSlotGame
 
 	public override int GetBonusSymbol()
 	{
-		return 10;
+		return TUNZAMUNNY_SYMBOL_BONUS;
 	}
 
 	/// <summary>
@@ -1383,35 +1383,35 @@ public class TunzamunnySlotGame : PhantomFiveReelConvertedSlotGame
 	/// </summary>
 	protected override void AddPrePayBonusRoundsToQueue(PhantomArrayList<BonusInformation> pQueue)
 	{
-		if (GetNumberOfSymbolsOnThisReel(4, 9) > 0)
+		if (GetNumberOfSymbolsOnThisReel(4, TUNZAMUNNY_SYMBOL_WILD) > 0)
 		{
-			BonusInformation bonusInformation = new BonusInformation();
-			bonusInformation.eTaskType = BonusRoundTasks.BONUS;
-			bonusInformation.iUniqueID = 1;
-			bonusInformation.fTimeToShowTriggered = 0f;
-			bonusInformation.bNeedsToShowPaylineInfo = false;
-			bonusInformation.bHideHUDItems = false;
-			AddBonusToQueue(bonusInformation, pQueue);
+			BonusInformation wildReelBonus = new BonusInformation();
+			wildReelBonus.eTaskType = BonusRoundTasks.BONUS;
+			wildReelBonus.iUniqueID = TUNZAMUNNY_BONUS_ON_REELS;
+			wildReelBonus.fTimeToShowTriggered = 0f;
+			wildReelBonus.bNeedsToShowPaylineInfo = false;
+			wildReelBonus.bHideHUDItems = false;
+			AddBonusToQueue(wildReelBonus, pQueue);
 		}
-		if (GetNumberOfSymbolsOnReels(10) >= 3)
+		if (GetNumberOfSymbolsOnReels(TUNZAMUNNY_SYMBOL_BONUS) >= 3)
 		{
-			BonusInformation bonusInformation2 = new BonusInformation();
-			bonusInformation2.eTaskType = BonusRoundTasks.BONUS;
-			bonusInformation2.iUniqueID = 0;
-			bonusInformation2.bNeedsToShowPaylineInfo = true;
-			bonusInformation2.line.winningLineType = WinningLineTypes.SPECIFIC_SYMBOLS;
-			bonusInformation2.line.AddWinningSymbol(10);
+			BonusInformation pickBonus = new BonusInformation();
+			pickBonus.eTaskType = BonusRoundTasks.BONUS;
+			pickBonus.iUniqueID = TUNZAMUNNY_BONUS_SECOND_SCREEN;
+			pickBonus.bNeedsToShowPaylineInfo = true;
+			pickBonus.line.winningLineType = WinningLineTypes.SPECIFIC_SYMBOLS;
+			pickBonus.line.AddWinningSymbol(TUNZAMUNNY_SYMBOL_BONUS);
 			for (int i = 0; i < 5; i++)
 			{
 				for (int j = 1; j < SlotUtilityFunctions.GetSlotRowCount(m_eSlotType) + 1; j++)
 				{
-					if (GetSymbolImageIndex(i, j) == 10)
+					if (GetSymbolImageIndex(i, j) == TUNZAMUNNY_SYMBOL_BONUS)
 					{
-						bonusInformation2.line.AddSymbolOfInterest(i, j);
+						pickBonus.line.AddSymbolOfInterest(i, j);
 					}
 				}
 			}
-			AddBonusToQueue(bonusInformation2, pQueue);
+			AddBonusToQueue(pickBonus, pQueue);
 		}
 	}
 
@@ -1427,7 +1427,7 @@ public class TunzamunnySlotGame : PhantomFiveReelConvertedSlotGame
 	{
 		switch (GetCurrentBonusID())
 		{
-		case 1:
+		case TUNZAMUNNY_BONUS_ON_REELS:
 			m_bShowSpecialMovie = true;
 			m_dwBonusUpdateTime = timeGetTime();
 			m_dwStatueAngerChangeTime = timeGetTime();
@@ -1443,7 +1443,7 @@ public class TunzamunnySlotGame : PhantomFiveReelConvertedSlotGame
 				m_iSymbolOffset[i] = UnityEngine.Random.Range(0, 10);
 			}
 			break;
-		case 0:
+		case TUNZAMUNNY_BONUS_SECOND_SCREEN:
 		{
 			m_pSampleBonusMusic.Loop();
 			// The award starts at 0 and the multiplier at 1. Finding the key replaces the
@@ -1580,7 +1580,7 @@ public class TunzamunnySlotGame : PhantomFiveReelConvertedSlotGame
 	{
 		switch (GetCurrentBonusID())
 		{
-		case 1:
+		case TUNZAMUNNY_BONUS_ON_REELS:
 		{
 			// The dust and the reel flip wait until the mummy animation has run this many frames.
 			// The loose-mummy version waits one frame less.
@@ -1653,7 +1653,7 @@ public class TunzamunnySlotGame : PhantomFiveReelConvertedSlotGame
 			UpdateSymbolOverlayLayer();
 			break;
 		}
-		case 0:
+		case TUNZAMUNNY_BONUS_SECOND_SCREEN:
 			for (int k = 0; k < 12; k++)
 			{
 				m_pBonusTorch[k].Update();
@@ -1674,7 +1674,7 @@ public class TunzamunnySlotGame : PhantomFiveReelConvertedSlotGame
 	{
 		switch (GetCurrentBonusID())
 		{
-		case 1:
+		case TUNZAMUNNY_BONUS_ON_REELS:
 			RenderReelPlateLayer();
 			RenderCaseDenomination();
 			RenderGameLogoAndInfoBanners();
@@ -1690,7 +1690,7 @@ public class TunzamunnySlotGame : PhantomFiveReelConvertedSlotGame
 			RenderSkittles();
 			RenderGameOverlay();
 			break;
-		case 0:
+		case TUNZAMUNNY_BONUS_SECOND_SCREEN:
 			if (m_eCurrentBonus == TunzamunnyBonusRound.TUNZAMUNNY_BONUS_STATUE)
 			{
 				RenderStatueBonus();
@@ -1787,7 +1787,7 @@ public class TunzamunnySlotGame : PhantomFiveReelConvertedSlotGame
 				// The mummy movie draws over every wild cell on reel 4, using the version that
 				// matches the current state. It only draws once the animation has moved past its
 				// first frame.
-				if (i == 4 && slotReels[i].GetReelSymbol(j + 1) == 9)
+				if (i == 4 && slotReels[i].GetReelSymbol(j + 1) == TUNZAMUNNY_SYMBOL_WILD)
 				{
 					if (m_eSubGameState == TunzamunnyStates.TUNZAMUNNY_STATE_SPECIAL_RUMBLING_MUMMY && m_bShowSpecialMovie && m_pPVMummyWildShakeAnim.GetCurrentFrame() - m_pPVMummyWildShakeAnim.GetStartFrame() > 0)
 					{
@@ -1846,7 +1846,7 @@ public class TunzamunnySlotGame : PhantomFiveReelConvertedSlotGame
 	{
 		if (m_bReelIsWild[reel])
 		{
-			return 9;
+			return TUNZAMUNNY_SYMBOL_WILD;
 		}
 		return base.GetSymbolImageIndex(reel, row);
 	}
@@ -2092,7 +2092,7 @@ public class TunzamunnySlotGame : PhantomFiveReelConvertedSlotGame
 		if (m_iStatueAngerLevel > 0)
 		{
 			RenderTransform renderTransform = new RenderTransform();
-			renderTransform.color.a = (float)(m_iStatueAngerLevel - 1) * 0.33f + Mathf.Min(1f, Mathf.Max(0f, (now - m_dwStatueAngerChangeTime) / 800f)) * 0.33f;
+			renderTransform.color.a = (m_iStatueAngerLevel - 1) * 0.33f + Mathf.Min(1f, Mathf.Max(0f, (now - m_dwStatueAngerChangeTime) / 800f)) * 0.33f;
 			m_strStatueBonusBackground[1].DrawMid(0.5f, 0.24088542f, renderTransform);
 			// When the beams are preparing, the plain background fades back in over 300 ms,
 			// covering the anger tint.
@@ -2177,9 +2177,9 @@ public class TunzamunnySlotGame : PhantomFiveReelConvertedSlotGame
 		m_strStatueEyeAnim[m_iStatueEyeFrame].DrawMid(0.5f, 0.17317708f);
 		if (m_iStatueAngerLevel == 3)
 		{
-			RenderTransform transform2 = new RenderTransform();
-			transform2.color.a = Mathf.Min(1f, Mathf.Max(0f, (now - m_dwStatueAngerChangeTime) / 800f));
-			m_strRedEyes.DrawMid(0.5f, 0.17317708f, transform2);
+			RenderTransform redEyesTransform = new RenderTransform();
+			redEyesTransform.color.a = Mathf.Min(1f, Mathf.Max(0f, (now - m_dwStatueAngerChangeTime) / 800f));
+			m_strRedEyes.DrawMid(0.5f, 0.17317708f, redEyesTransform);
 		}
 		m_strStatueRiseAnim[0, m_iStatueTowerFrame].DrawMid(0.0390625f, 0.4544271f);
 		m_strStatueRiseAnim[1, m_iStatueTowerFrame].DrawMid(0.9609375f, 0.4544271f);
@@ -2193,9 +2193,9 @@ public class TunzamunnySlotGame : PhantomFiveReelConvertedSlotGame
 		}
 		if (m_eSubGameState == TunzamunnyStates.TUNZAMUNNY_STATE_SHOWING_INSTRUCTIONS)
 		{
-			RenderTransform transform3 = new RenderTransform();
-			transform3.rotate = -90f;
-			m_strStatueInstructions.DrawMid(0.5f, 0.5f, transform3);
+			RenderTransform instructionsTransform = new RenderTransform();
+			instructionsTransform.rotate = -90f;
+			m_strStatueInstructions.DrawMid(0.5f, 0.5f, instructionsTransform);
 		}
 		else if (m_eSubGameState == TunzamunnyStates.TUNZAMUNNY_STATE_SHOWING_TOTAL_BONUS_PRIZE)
 		{
@@ -2203,12 +2203,12 @@ public class TunzamunnySlotGame : PhantomFiveReelConvertedSlotGame
 		}
 		if (m_eSubGameState == TunzamunnyStates.TUNZAMUNNY_STATE_ENTERING_TOMB)
 		{
-			RenderTransform renderTransform2 = new RenderTransform();
+			RenderTransform tombTransform = new RenderTransform();
 			float tombFade = (now - m_dwBonusUpdateTime) / 800f;
 			tombFade = Mathf.Min(1f, Mathf.Max(0f, tombFade));
-			renderTransform2.color.a = tombFade;
+			tombTransform.color.a = tombFade;
 			// While the tomb is being entered it is drawn over the statue stage with rising alpha.
-			RenderTombBonus(renderTransform2);
+			RenderTombBonus(tombTransform);
 		}
 	}
 
@@ -2424,6 +2424,6 @@ public class TunzamunnySlotGame : PhantomFiveReelConvertedSlotGame
 	/// </summary>
 	public override bool IsABonusSymbol(int symbol)
 	{
-		return symbol == 10;
+		return symbol == TUNZAMUNNY_SYMBOL_BONUS;
 	}
 }
