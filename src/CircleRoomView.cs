@@ -90,7 +90,7 @@ public class CircleRoomView : PuzzleGameView {
         pTrapDoor_Sprite.SetMidPosition(0.75f, 0.65f);
         // An opened door is restored in its end pose: the lever turned 40 degrees and the door
         // slid to x 0.88, which matches where the tap animation leaves them.
-        if((bool)DataAdapter.getBool(DataAdapter.Flag.circleRoomSecretDoorOpen)) {
+        if(DataAdapter.getBool(DataAdapter.Flag.circleRoomSecretDoorOpen)) {
             pRatLever_Sprite.SetRotation(40f);
             pTrapDoor_Sprite.SetMidPosition(0.88f, pTrapDoor_Sprite.GetMidPosition().y);
         }
@@ -111,7 +111,7 @@ public class CircleRoomView : PuzzleGameView {
 
         // Rats already cleared are kept but faded to zero, so Update and Draw still work on a
         // valid sprite.
-        if ((bool)DataAdapter.getBool(DataAdapter.Flag.circleRoomRatsGone)) {
+        if (DataAdapter.getBool(DataAdapter.Flag.circleRoomRatsGone)) {
             ratPileSprite.SetFadeLevel(0f);
         }
 
@@ -152,7 +152,7 @@ public class CircleRoomView : PuzzleGameView {
         for (int ii = 0; ii < 5; ii++) {
             // Scarab ii shows only when more than ii are placed; a count of 3 shows sprites 0 to
             // 2.
-            if ((int)DataAdapter.getInt(DataAdapter.Flag.circleRoomScarabCount) > ii) {
+            if (DataAdapter.getInt(DataAdapter.Flag.circleRoomScarabCount) > ii) {
                 pScarab_Sprites[ii].SetVisible(true);
             } else {
                 pScarab_Sprites[ii].SetVisible(false);
@@ -168,7 +168,7 @@ public class CircleRoomView : PuzzleGameView {
         fireLoopSprite2.Update();
 
         // The hint is shown once, on the first update, and the flag keeps it from showing again.
-        if (!(bool)DataAdapter.getBool(DataAdapter.Flag.circleRoomScarabExplained)) {
+        if (!DataAdapter.getBool(DataAdapter.Flag.circleRoomScarabExplained)) {
             PopupText.showPopup("Find a place in this room to use a scarab.", 3500f);
             DataAdapter.setBool(DataAdapter.Flag.circleRoomScarabExplained, true);
         }
@@ -214,7 +214,7 @@ public class CircleRoomView : PuzzleGameView {
 
         // hit detection
         // trap door
-        if ((bool)DataAdapter.getBool(DataAdapter.Flag.circleRoomRatsGone) && !(bool)DataAdapter.getBool(DataAdapter.Flag.circleRoomSecretDoorOpen)
+        if (DataAdapter.getBool(DataAdapter.Flag.circleRoomRatsGone) && !DataAdapter.getBool(DataAdapter.Flag.circleRoomSecretDoorOpen)
             && x > 0.4620321f && y > 0.5855705f && x < 0.5422460f && y < 0.7164429f) {
             stoneActivateSound.Play();
             pRatLever_Sprite.QueueRotation(PhantomUtil.PhantomGetTimeMS(), 1000f, 0f, 40f);
@@ -233,7 +233,7 @@ public class CircleRoomView : PuzzleGameView {
         }
 
         // rat pile
-        if (x > 0.3369175f && y > 0.6210191f && x < 0.6854839f && y < 0.7675159f && !(bool)DataAdapter.getBool(DataAdapter.Flag.circleRoomRatsGone)) {
+        if (x > 0.3369175f && y > 0.6210191f && x < 0.6854839f && y < 0.7675159f && !DataAdapter.getBool(DataAdapter.Flag.circleRoomRatsGone)) {
             PopupText.showPopup("Gross! I bet the left behind food supplies attracted the rats.");
             return true;
         }
@@ -242,7 +242,7 @@ public class CircleRoomView : PuzzleGameView {
 		if (x > 0.117f && y > 0.50f && x < 0.313f && y < 0.912f) {
             // With five scarabs placed the table opens the board game; with fewer it only shows
             // the hint.
-            if ((int)DataAdapter.getInt(DataAdapter.Flag.circleRoomScarabCount) > 4) {
+            if (DataAdapter.getInt(DataAdapter.Flag.circleRoomScarabCount) > 4) {
                 mainGame.loadView("TicTacToe");
                 return true;
             } else {
@@ -252,7 +252,7 @@ public class CircleRoomView : PuzzleGameView {
         }
 
         // secret doorway
-        if ((bool)DataAdapter.getBool(DataAdapter.Flag.circleRoomSecretDoorOpen) && x > 0.672f && y > 0.57f && x < 0.804f && y < 0.725f) {
+        if (DataAdapter.getBool(DataAdapter.Flag.circleRoomSecretDoorOpen) && x > 0.672f && y > 0.57f && x < 0.804f && y < 0.725f) {
             travelFootstepsSound.Play();
             mainGame.loadView("SarcophagusRoomB", false);
             return true;
@@ -290,7 +290,7 @@ public class CircleRoomView : PuzzleGameView {
             placeObjectSound.Play();
             // The count is raised before the item is removed and visibility updated, so the
             // sprites and the 5-check read the new total.
-            DataAdapter.setInt(DataAdapter.Flag.circleRoomScarabCount, (int)DataAdapter.getInt(DataAdapter.Flag.circleRoomScarabCount) + 1);
+            DataAdapter.setInt(DataAdapter.Flag.circleRoomScarabCount, DataAdapter.getInt(DataAdapter.Flag.circleRoomScarabCount) + 1);
             Inventory.RemoveItem(Inventory.ItemID.scarab);
             UpdateScarabVisibility();
             // Placing the fifth scarab goes straight into the board game.
@@ -302,7 +302,7 @@ public class CircleRoomView : PuzzleGameView {
                     "Why would a scarab fit perfectly into what looks like an ancient game board?");
                 PopupText.showPopup("Looks like you need more scarabs. Return to the slot machine and spin for more.\n\nGood luck!");
             }
-        } else if (x > 0.3369175f && y > 0.6210191f && x < 0.6854839f && y < 0.7675159f && item.name == "cat" && !(bool)DataAdapter.getBool(DataAdapter.Flag.circleRoomRatsGone)) {
+        } else if (x > 0.3369175f && y > 0.6210191f && x < 0.6854839f && y < 0.7675159f && item.name == "cat" && !DataAdapter.getBool(DataAdapter.Flag.circleRoomRatsGone)) {
             placeCatSound.Play();
             // The pile fades over 500 ms, and the saved flag keeps it at zero fade on later loads.
             ratPileSprite.QueueFade(PhantomUtil.PhantomGetTimeMS(), 0f, 500f);

@@ -1211,11 +1211,11 @@ public class PopupText
 							if(dR<= 0.02f) //tap
 							{
 								//inventory:
-								float tx = (float)Input.mousePosition.x / (float)Screen.width;
+								float tx = Input.mousePosition.x / Screen.width;
 								// Input.mousePosition counts y from the bottom. It is flipped here
 								// so tap coordinates run top-down in 0..1, like the layout
 								// constants used in HandleInventoryTap.
-								float ty = 1-Input.mousePosition.y / (float)Screen.height;
+								float ty = 1-Input.mousePosition.y / Screen.height;
 								if(HandleInventoryTap(tx,ty))
 									return true;
 

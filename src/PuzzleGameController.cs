@@ -344,7 +344,7 @@ public class PuzzleGameController : GameController
             SlotEventDispatcher.Broadcast(new SlotEventHandPay());
 
             // Show the handpay value
-            handpayClass.Show((long)e2.creditsIn * (long)SlotUtilityFunctions.GetDenomInPennies((SlotMachineDenominations)e2.denom));
+            handpayClass.Show((long)e2.creditsIn * SlotUtilityFunctions.GetDenomInPennies((SlotMachineDenominations)e2.denom));
         }
     }
 
@@ -364,7 +364,7 @@ public class PuzzleGameController : GameController
 	}
 	
 	public void drawGUI() {
-		GUI.matrix = Matrix4x4.TRS(Vector3.zero, Quaternion.identity, new Vector3((float)Screen.width / (float)SCREEN_WIDTH, (float)Screen.height/768f,1));
+		GUI.matrix = Matrix4x4.TRS(Vector3.zero, Quaternion.identity, new Vector3((float)Screen.width / SCREEN_WIDTH, Screen.height/768f,1));
 	
 		if (!unlimitedSpins && showBuySpinsPopup)
 		{
